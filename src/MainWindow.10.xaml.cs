@@ -3,7 +3,7 @@ namespace ConvBspfToBkp
     using System;
     using System.Windows;
 
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector
+    public partial class MainWindow : System.Windows.Window
     {
         /// <summary>
         /// Prefix for an internals section header. The escaped quotes come out as literal quote

@@ -412,7 +412,7 @@ namespace ConvBspfToBkp
             if (bfAddM1_0StreamOut)
             {
                 string sLong = "";
-                string sBkp = sBkpChargeStreamsLine;
+                string sBkp = msBkpChargeStreamsLine;
                 string sfType = "SDR";
                 string sOutStr = "";
                 foreach (KeyValuePair<string, string> DicMem in sDicSRDLongToShort)
@@ -439,7 +439,7 @@ namespace ConvBspfToBkp
                         }
                     }
                 }
-                sBkpChargeStreamsLine = sBkp;
+                msBkpChargeStreamsLine = sBkp;
             }
         }
 
