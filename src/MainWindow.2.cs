@@ -2605,9 +2605,9 @@ namespace ConvBspfToBkp
                         // дефолт <0 1. 0 2.>  (для Valve *)
 
                         sValue = "";
-                        // CA-SYSFAC for plain trays is read from the Cd key with a default of 1.
-                        // The TRAY-CD line above read the same key with a default of 0.8.
-                        stage3 = "InternalsSections(" + sSection + ").Cd :";
+                        // CA-SYSFAC is read from the FoamFac key with a default of 1, as for the
+                        // other section kinds.
+                        stage3 = "InternalsSections(" + sSection + ").FoamFac :";
                         stage4 = "";
                         stage5 = "1.";
                         GetInternalsVar(ref sVariableListInternals, ref stage3, ref stage4, ref stage5, ref sValue, ref sUnit);

@@ -103,7 +103,6 @@ namespace ConvBspfToBkp
                     // The rebuilt path uses the stored folder, not the trimmed label text read
                     // above.
                     msBkpFullFilePathName = msBkpFullFilePath + msBkpFileName + msBkpExt;
-                    lOutputBkp.Content = msBkpFullFilePathName;
                     txtBoxBkpName.Text = msBkpFileName;
                 }
                 e.Handled = true;

@@ -271,8 +271,8 @@ namespace ConvBspfToBkp
                         sMoleLinesList.Add(strTemp2);
                     }
                     // The first component shares a line with the "\ MOLE-FLOW " opener. Later
-                    // lines start with " / ", and the last of them gets the closing "\ ". With a
-                    // single component no closing "\ " is added.
+                    // lines start with " / ", and the last line gets the closing "\ ", even when
+                    // it is the first.
                     int iAcount = sMoleLinesList.Count;
                     if (iAcount > 0)
                     {
@@ -282,6 +282,10 @@ namespace ConvBspfToBkp
                             if (i == 0)
                             {
                                 sLine += sMoleLinesList[i];
+                                if (iAcount == 1)
+                                {
+                                    sLine += "\\ ";
+                                }
                                 sStreamBkpLines.Add(sLine);
                             }
                             else
@@ -333,6 +337,10 @@ namespace ConvBspfToBkp
                             if (i == 0)
                             {
                                 sLine += sMoleLinesList[i];
+                                if (iAcount == 1)
+                                {
+                                    sLine += "\\ ";
+                                }
                                 sStreamBkpLines.Add(sLine);
                             }
                             else
@@ -394,6 +402,10 @@ namespace ConvBspfToBkp
                             if (i == 0)
                             {
                                 sLine += sMoleLinesList[i];
+                                if (iAcount == 1)
+                                {
+                                    sLine += "\\ ";
+                                }
                                 sStreamBkpLines.Add(sLine);
                             }
                             else
@@ -445,6 +457,10 @@ namespace ConvBspfToBkp
                             if (i == 0)
                             {
                                 sLine += sMoleLinesList[i];
+                                if (iAcount == 1)
+                                {
+                                    sLine += "\\ ";
+                                }
                                 sStreamBkpLines.Add(sLine);
                             }
                             else

@@ -370,7 +370,7 @@ namespace ConvBspfToBkp
                     if (sDistReceiver == "TRUE")
                     {
                         sDicValue = iItem.Value.Trim('"');
-                        sFlag = sFlag + sDicSRDLongToShort[sDicValue] + " ";
+                        sFlag = sFlag + sDicValue + " ";
                     }
                 }
                 sFlag = sFlag.Trim();
