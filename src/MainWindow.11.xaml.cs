@@ -59,6 +59,7 @@ namespace ConvBspfToBkp
 
             bOpenFileDlg.Click += bOpenFileDlg_Click;
             bChangeBkpDir.Click += bChangeBkpDir_Click;
+            bConvertBspfToBkp.Click += bConvertBspfToBkp_Click;
             bOpenConvFile.Click += bOpenConvFile_Click;
             bClearMsgs.Click += bClearMsgs_Click;
             txtBoxBkpName.KeyDown += TextBox_KeyDown;
