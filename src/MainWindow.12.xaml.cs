@@ -105,7 +105,6 @@ namespace ConvBspfToBkp
             {
                 sDummyStream = "DUMMY";
                 CheckDummyString();
-                sDicStreamLongToShort.Add(sDummyStream, sChargeStreamsINM0_0[0]);
                 msBkpChargeStreamsLine += sDummyStream + " M0-0 ";
             }
             foreach (string sLong in sChargeStreamsINM0_0)
@@ -138,6 +137,11 @@ namespace ConvBspfToBkp
             List<string> sBkpLines = new List<string>();
             sBkpLines.Add("\\ VERSION " + AspenPlusInternalVersion + " \\ ");
             List<string> sStreamBkpLines = new List<string>();
+            // Only the stream paragraphs read the dummy's entry: its value is the charge it repeats.
+            if (sChargeStreamsINM0_0.Count > 0)
+            {
+                sDicStreamLongToShort.Add(sDummyStream, sChargeStreamsINM0_0[0]);
+            }
             foreach (string sLong in sDicStreamLongToShort.Keys)
             {
                 GetMatStreamSents(sLong, ref sStreamBkpLines, ref sChargeListUpp);
