@@ -2093,9 +2093,8 @@ namespace ConvBspfToBkp
                             double dLocation = 0.5 * dColDiam - dOffset;
                             if (dLocation > 0)
                             {
-                                // ToString and TryParse use the current culture. Under a
-                                // comma-decimal culture, a value like "2.4" can parse wrongly or
-                                // not at all, and the output can contain commas.
+                                // ToString and TryParse run under the invariant culture that
+                                // Convert sets, so the point is the decimal separator.
                                 string sLocation = dLocation.ToString();
                                 sLocation = TrancateTo18(sLocation);
                                 stg4 = sQstrng_beg + "CA-DC-OFC-LC = " + sLocation + sDiamUnit + "\\ ";

@@ -840,8 +840,7 @@ namespace ConvBspfToBkp
                             sTextLinesComList.Add(strAppendString);
                         }
 
-                        // The total is formatted with the current culture, so a comma decimal
-                        // separator reaches the file on such systems.
+                        // The total is formatted under the invariant culture that Convert sets.
                         strFinalTextLine = dbTempLCL.ToString();
                         strFinalTextLine = TrancateTo18(strFinalTextLine);
                         // Here JUNK is set to the real component count. The total codes are <0>

@@ -158,7 +158,7 @@ namespace ConvBspfToBkp
                 lstMsgBox.Items.Add("Pot Geometry: Value of volume is set to default (1 cum).");
             }
 
-            sNewVarVal = GetRowCol("Length");
+            sNewVarVal = GetRowCol("Volume");
             sNewVarVal = sNewVarVal.Trim();
 
             sVarVal = TrancateTo18(sVarVal);
