@@ -198,7 +198,7 @@ namespace ConvBspfToBkp
             new VariableStruct("XC-HFILMFIX", "POT.HEATTRANSFER.HFILMFIXCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "HeatTransferCoeff", "EXTERNALCOOL"),
             new VariableStruct("XC-DNUSS", "POT.HEATTRANSFER.DNUSSCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "Length", "EXTERNALCOOL"),
             new VariableStruct("XC-DHYD", "POT.HEATTRANSFER.DHYDCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "Length", "EXTERNALCOOL"),
-            new VariableStruct("XC-F", "POT.HEATTRANSFER.FCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "HeatTransferCoeff", "EXTERNALCOOL"),
+            new VariableStruct("XC-F", "POT.HEATTRANSFER.FCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "00", "EXTERNALCOOL"),
             new VariableStruct("XC-ARE", "POT.HEATTRANSFER.ARECOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "00", "EXTERNALCOOL"),
             new VariableStruct("XC-BPR", "POT.HEATTRANSFER.BPRCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "00", "EXTERNALCOOL"),
             new VariableStruct("XC-MUC", "POT.HEATTRANSFER.MUCCOOLEXTHX", SizeCodeType.Double, 0, IndexTypeEnum.NoIndex, "00", "EXTERNALCOOL"),
@@ -343,7 +343,7 @@ namespace ConvBspfToBkp
             new UOMtruct("MET", "HeatFlow", "cal/s", "cal/sec", 13, 3, "ENTF"),
             new UOMtruct("SI", "HeatFlow", "W", "Watt", 13, 1, "ENTF"),
             new UOMtruct("METCBAR", "HeatFlow", "MMkcal/hr", "MMkcal/hr", 13, 7, "ENTF"),
-            new UOMtruct("SI-CBAR", "HeatFlow", "W", "GJ/hr", 13, 5, "ENTF"),
+            new UOMtruct("SI-CBAR", "HeatFlow", "W", "Watt", 13, 1, "ENTF"),
             new UOMtruct("ARMUnits", "HeatFlow", "W", "Watt", 13, 1, "ENTF"),
 
             new UOMtruct("Metric", "MassEnthalpy", "MJ/kg", "MJ/kg", 40, 10, "MASH"),
@@ -702,7 +702,7 @@ namespace ConvBspfToBkp
             new UOMtruct("ENGPETRO", "MassFlux", "lb/hr/ft2", "lb/sqft-hr", 70, 2, "M-F"),
             new UOMtruct("MET", "MassFlux", "kg/hr/m2", "kg/sqm-hr", 70, 3, "M-F"),
             new UOMtruct("SI", "MassFlux", "kg/s/m2", "kg/sqm-s", 70, 1, "M-F"),
-            new UOMtruct("METCBAR", "MassFlux", "kg/hr/m2", "kg/sqm-hr", 70, 2, "M-F"),
+            new UOMtruct("METCBAR", "MassFlux", "kg/hr/m2", "kg/sqm-hr", 70, 3, "M-F"),
             new UOMtruct("SI-CBAR", "MassFlux", "kg/s/m2", "kg/sqm-s", 70, 1, "M-F"),
             new UOMtruct("ARMUnits", "MassFlux", "kg/s/m2", "kg/sqm-s", 70, 1, "M-F"),
 

@@ -20,9 +20,8 @@ namespace ConvBspfToBkp
             RegistryKey rrk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\AspenTech\Aprsystem\38.0\mm");
             if (rrk != null)
             {
-                // Throws if the key exists but the value is missing, since GetValue then yields
-                // null.
-                string sFilename = rrk.GetValue("mmcommonxeq").ToString();
+                // A missing value reads as "", so no library is loaded.
+                string sFilename = rrk.GetValue("mmcommonxeq", "").ToString();
                 rrk.Close();
 
                 if (!string.IsNullOrEmpty(sFilename))
@@ -76,6 +75,11 @@ namespace ConvBspfToBkp
                 if (string.IsNullOrWhiteSpace(sCurBkpDir))
                 {
                     lOutputBkp.Content = msBkpFullFilePath;
+                }
+                else
+                {
+                    msBkpFullFilePath = sCurBkpDir;
+                    msBkpFullFilePathName = msBkpFullFilePath + msBkpFileName + msBkpExt;
                 }
 
                 if (string.IsNullOrWhiteSpace(txtBoxBkpName.Text))

@@ -303,7 +303,7 @@ namespace ConvBspfToBkp
                 }
                 if (sSearchVal == "MOLE-HOLDUP")
                 {
-                    sLine = "BASIS = \"MOLE-FLOW\" FLOWBASE = MASS JUNK = 3 \\ ";
+                    sLine = "BASIS = \"MOLE-FLOW\" FLOWBASE = MOLE JUNK = 3 \\ ";
                     sStreamBkpLines.Add(sLine);
                     dicCompSearchVal.Clear();
                     for (int i = 0; i < iPNum; i++)
@@ -634,7 +634,7 @@ namespace ConvBspfToBkp
             {
                 sTBasis = sTBasis.Trim(new Char[] { '"' });
             }
-            else
+            if (sTBasis != "MASS" && sTBasis != "MOLE" && sTBasis != "VOLUME")
             {
                 sTBasis = "MOLE";
                 string strMsg = "Stream " + sStrmName + ": Value of Total Flow Basis set to default (Mole).";
@@ -645,9 +645,7 @@ namespace ConvBspfToBkp
 
             string strFlCode = "";
             string strRetPId = "";
-            // Only MASS, MOLE and VOLUME are mapped. Any other basis leaves strRetPId empty,
-            // GetRowCol returns "", and the sArrTemp[1] read below throws
-            // IndexOutOfRangeException.
+            // Only MASS, MOLE and VOLUME are mapped; a missing or other basis was set to MOLE above.
             if (sTBasis == "MASS")
             {
                 strFlCode = "<-80>";

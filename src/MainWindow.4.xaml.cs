@@ -166,10 +166,9 @@ namespace ConvBspfToBkp
                     sModelSectionList.Clear();
                     for ( int i = 0; i < nLine; i++ )
                     {
-                        // Contains is a substring test. A model whose name ends with another
-                        // model's name (for example "XA." also matches "A.") would pull in that
-                        // model's lines too.
-                        if ( sReactionListUpp[ i ].Contains( sDummyUpp ) )
+                        // The model name must start the line, so "XA." lines stay out of model
+                        // "A".
+                        if ( sReactionListUpp[ i ].IndexOf( sDummyUpp, StringComparison.Ordinal ) == 0 )
                         {
                             sDummyStr = sReactionListUpp[ i ];
                             sDummyStr = sDummyStr.Replace( sDummyUpp, "" );
@@ -203,9 +202,9 @@ namespace ConvBspfToBkp
                     sDummyStr = sDummyStr.Trim();
                     if ( string.IsNullOrEmpty( sDummyStr ) )
                     {
-                        // A model without RxnSet stops the whole method, not just this model. Any
-                        // models later in the dictionary are then never written.
-                        return;
+                        // A model without RxnSet drops its header and goes on with the next model.
+                        sGlobalReactionList.RemoveAt( sGlobalReactionList.Count - 1 );
+                        continue;
                     }
                     sDummyStr = sDummyStr.TrimStart( '[' );
                     sDummyStr = sDummyStr.TrimEnd( ']' );
@@ -213,7 +212,8 @@ namespace ConvBspfToBkp
                     sDummyStr = sDummyStr.Trim( '"' );
                     if ( string.IsNullOrEmpty( sDummyStr ) )
                     {
-                        return;
+                        sGlobalReactionList.RemoveAt( sGlobalReactionList.Count - 1 );
+                        continue;
                     }
                     sReactModelNameList.Clear();
                     //
@@ -231,7 +231,8 @@ namespace ConvBspfToBkp
                     //
                     if ( sReactModelNameList.Count == 0 )
                     {
-                        return;
+                        sGlobalReactionList.RemoveAt( sGlobalReactionList.Count - 1 );
+                        continue;
                     }
                     //
                     Dictionary<string, string> sDicModeLongShort = new Dictionary<string, string>();
@@ -1366,14 +1367,13 @@ namespace ConvBspfToBkp
                         foreach ( KeyValuePair<string, double> pair2 in sDicNameCoef )
                         {
                             string sOneComp = pair2.Key;
-                            // The coefficient is truncated to an integer, so 1.5 is written as
-                            // "1." and 0.5 as "0."; the "!." template adds the decimal point.
-                            int nCoeff = ( int )pair2.Value;
+                            // The coefficient is written as read, so -0.5 stays -0.5.
+                            double nCoeff = pair2.Value;
                             // A negative coefficient marks a reactant and uses the STOIC keywords.
                             // Zero and positive values are products and use the STOIC1 keywords.
                             if ( nCoeff < 0 )
                             {
-                                sBkpLine = "\\ STOIC REACNO = # STOIC-CID = ? STOIC-SUBS = MIXED COEF = !. <0> <0> \\ ";
+                                sBkpLine = "\\ STOIC REACNO = # STOIC-CID = ? STOIC-SUBS = MIXED COEF = ! <0> <0> \\ ";
                                 sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
                                 sBkpLine = sBkpLine.Replace( "?", sOneComp );
                                 sBkpLine = sBkpLine.Replace( "!", nCoeff.ToString() );
@@ -1403,7 +1403,7 @@ namespace ConvBspfToBkp
                             }
                             else
                             {
-                                sBkpLine = "\\ STOIC1 REACNO1 = # STOIC-CID1 = ? STOIC-SUBS1 = MIXED COEF1 = !. <0> <0> \\ ";
+                                sBkpLine = "\\ STOIC1 REACNO1 = # STOIC-CID1 = ? STOIC-SUBS1 = MIXED COEF1 = ! <0> <0> \\ ";
                                 sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
                                 sBkpLine = sBkpLine.Replace( "?", sOneComp );
                                 sBkpLine = sBkpLine.Replace( "!", nCoeff.ToString() );

@@ -836,7 +836,8 @@ namespace ConvBspfToBkp {
                     sOrderVal = sOrderVal.Trim();
                     sOrderVal = sOrderVal.Trim('"');
                     if (!string.IsNullOrEmpty(sControlKey) && !string.IsNullOrEmpty(sOrderVal)) {
-                        if (System.Convert.ToDouble(sOrderVal) < 0.0) {
+                        double dOPMin = 0.0;
+                        if (double.TryParse(sOrderVal, out dOPMin) && dOPMin < 0.0) {
                             lstMsgBox.Items.Add("Warning : Value of variable " + sCollectList[i] + " has been changed to 0.0 (default).");
                             sOrderVal = "0.0";
                         }

@@ -394,14 +394,15 @@ namespace ConvBspfToBkp
             for (int i = 0; i < almostUpp; i++)
             {
                 // Lines with "(...)." are per-section members and go to the G pass. Lines that
-                // have parentheses and no '.' at all are record entries for the B pass. A line
-                // with '(' but no ')' goes to neither list.
+                // have parentheses and no '.' before the ':' are record entries for the B pass;
+                // the value may hold a decimal point. A line with '(' but no ')' goes to neither
+                // list.
                 if (sVarListUpp[i].Contains("(") && sVarListUpp[i].Contains(")."))
                 {
                     lsNonStarUppLines.Add(sVarListUpp[i]);
                     continue;
                 }
-                if (sVarListUpp[i].Contains("(") && sVarListUpp[i].Contains(")") && !sVarListUpp[i].Contains("."))
+                if (sVarListUpp[i].Contains("(") && sVarListUpp[i].Contains(")") && !sVarListUpp[i].Split(':')[0].Contains("."))
                 {
                     lsStarUppLines.Add(sVarListUpp[i]);
                     continue;

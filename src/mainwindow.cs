@@ -184,9 +184,10 @@ namespace ConvBspfToBkp
                 ref sVariableListUpp,
                 ref sLine,
                 ref sVal);
-            // An absent charge type is written as INITIAL.
+            // An absent or unknown charge type is written as INITIAL.
             if (!string.IsNullOrEmpty(sVal))
             {
+                sLineCont = "\\ INICONDITION CHARGETYPE = INITIAL \\ ";
                 if (sVal == "TOTAL FRESH CHARGE") sLineCont = "\\ INICONDITION CHARGETYPE = FRESH \\ ";
                 if (sVal == "TOTAL INITIAL CHARGE") sLineCont = "\\ INICONDITION CHARGETYPE = INITIAL \\ ";
                 sGlobalBlockList.Add(sLineCont);
