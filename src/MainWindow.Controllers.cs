@@ -89,7 +89,7 @@ namespace ConvBspfToBkp {
                 return;
             }
 
-            List<string> sControlShortCutList = new List<string>();
+            List<string> sControlLongNameList = new List<string>();
             string[] sArr = sUserControllersVal.Split(',');
             int nLenAr = sArr.Length;
             // Each name is trimmed of spaces and quotes; empty entries, for example from a
@@ -98,10 +98,10 @@ namespace ConvBspfToBkp {
                 sArr[i] = sArr[i].Trim();
                 sArr[i] = sArr[i].Trim('"');
                 if (!string.IsNullOrEmpty(sArr[i])) {
-                    sControlShortCutList.Add(sArr[i]);
+                    sControlLongNameList.Add(sArr[i]);
                 }
             }
-            if (sControlShortCutList.Count == 0) {
+            if (sControlLongNameList.Count == 0) {
                 return;
             }
 
@@ -111,14 +111,13 @@ namespace ConvBspfToBkp {
             sDicControlLongShort.Clear();
             // Maps each long controller name to a short name built with the CTRL- prefix; the
             // later sections write the short name as CONTROL-NAME.
-            GetDicLongShort(ref sDicControlLongShort, ref sControlPrefix, ref sControlShortCutList);
+            GetDicLongShort(ref sDicControlLongShort, ref sControlPrefix, ref sControlLongNameList);
             if (sDicControlLongShort.Count() == 0) {
                 return;
             }
 
             //Retrive PVType
             List<string> sCollectList = new List<string>();
-            sCollectList.Clear();
             string str1 = "ContParam(";
             str1 = str1.ToUpper();
             string str2 = ").PVType :";
@@ -224,15 +223,15 @@ namespace ConvBspfToBkp {
                     }
                 }
             }
-            //Get Column and Row Norm value
-            string sColumnNValue = "";
-            string sColumnNRow = "";
-            string sColumnNCol = "";
-            GetNStageESN(ref sVariableListUpp, ref sColumnNValue, ref sColumnNRow, ref sColumnNCol);
+            //Get end stage, start stage and number of stages
+            string sEndStage = "";
+            string sStartStage = "";
+            string sNStages = "";
+            GetNStageESN(ref sVariableListUpp, ref sEndStage, ref sStartStage, ref sNStages);
             string sControlName = "";
             string sContShort = "";
             string sPVtype = "";
-            string sOrderPave = "";
+            string sContParamVal = "";
             string sScreen = "";
             bool bPVTempStat = false;
             // Records the short names of controllers whose PV is a temperature or temperature
@@ -248,7 +247,7 @@ namespace ConvBspfToBkp {
                 // contain no lower-case letters and FindLineVal compares in a matching way. The
                 // "ContParam(" and ").PVType :" fragments keep their mixed case.
                 str2 = "ContParam(\"" + sControlName + "\").PVType :";
-                // The sPVtype, sOrderPave and str2 values are reused from one iteration to the
+                // The sPVtype, sContParamVal and str2 values are reused from one iteration to the
                 // next. Their state depends on FindLineVal setting the output even when nothing is
                 // found.
                 FindLineVal(ref sVariableListUpp, ref str2, ref sPVtype);
@@ -275,20 +274,20 @@ namespace ConvBspfToBkp {
                 }
                 //Set Point
                 str2 = "Cont(\"" + sControlName + "\").SP :";
-                FindLineVal(ref sVariableListUpp, ref str2, ref sOrderPave);
+                FindLineVal(ref sVariableListUpp, ref str2, ref sContParamVal);
                 // A missing set point defaults to 50. and the user is asked to check it. Because
                 // of this default, the following check always passes.
-                if (string.IsNullOrEmpty(sOrderPave)) {
-                    sOrderPave = "50.";
+                if (string.IsNullOrEmpty(sContParamVal)) {
+                    sContParamVal = "50.";
                 }
-                if (!string.IsNullOrEmpty(sOrderPave)) {
+                if (!string.IsNullOrEmpty(sContParamVal)) {
                     // Numeric values are routed through TrancateTo18 before output, as in every
                     // range and tuning section.
-                    sOrderPave = TrancateTo18(sOrderPave);
-                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " CONT-SP = " + sOrderPave + " <0> <0> " + "\\ ";
+                    sContParamVal = TrancateTo18(sContParamVal);
+                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " CONT-SP = " + sContParamVal + " <0> <0> " + "\\ ";
                     sGlobalBlockList.Add(sScreen);
                     if (bPVTempStat) {
-                        sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " CONT-SPTEMP = " + sOrderPave + " <0> <0> " + "\\ ";
+                        sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " CONT-SPTEMP = " + sContParamVal + " <0> <0> " + "\\ ";
                         sGlobalBlockList.Add(sScreen);
                         // Dictionary.Add would throw if two long names mapped to the same short
                         // name; GetDicLongShort is relied on to give unique short names.
@@ -307,38 +306,38 @@ namespace ConvBspfToBkp {
 
                 // Component and phase are written only when present; there is no default.
                 str2 = "ContParam(\"" + sControlName + "\").PVComp :";
-                FindLineVal(ref sVariableListUpp, ref str2, ref sOrderPave);
-                if (!string.IsNullOrEmpty(sOrderPave)) {
-                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " PVCOMP = " + sOrderPave + " " + "\\ ";
+                FindLineVal(ref sVariableListUpp, ref str2, ref sContParamVal);
+                if (!string.IsNullOrEmpty(sContParamVal)) {
+                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " PVCOMP = " + sContParamVal + " " + "\\ ";
                     sGlobalBlockList.Add(sScreen);
                 }
                 str2 = "ContParam(\"" + sControlName + "\").PVPhase :";
-                FindLineVal(ref sVariableListUpp, ref str2, ref sOrderPave);
-                if (!string.IsNullOrEmpty(sOrderPave)) {
-                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " PVPHASE = " + sOrderPave + " " + "\\ ";
+                FindLineVal(ref sVariableListUpp, ref str2, ref sContParamVal);
+                if (!string.IsNullOrEmpty(sContParamVal)) {
+                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " PVPHASE = " + sContParamVal + " " + "\\ ";
                     sGlobalBlockList.Add(sScreen);
                 }
 
                 str2 = "ContParam(\"" + sControlName + "\").PVStage :";
-                FindLineVal(ref sVariableListUpp, ref str2, ref sOrderPave);
+                FindLineVal(ref sVariableListUpp, ref str2, ref sContParamVal);
 
-                // Parsed freshly for each controller, but it depends only on sColumnNCol, so the
-                // result is the same every time. A non-numeric column leaves 0, which disables the
+                // Parsed freshly for each controller, but it depends only on sNStages, so the
+                // result is the same every time. A non-numeric stage count leaves 0, which disables the
                 // default.
-                int nColumnN = 0;
-                int nTempColumn = 0;
-                if (int.TryParse(sColumnNCol, out nTempColumn)) {
-                    nColumnN = nTempColumn;
+                int nNStages = 0;
+                int nTemp = 0;
+                if (int.TryParse(sNStages, out nTemp)) {
+                    nNStages = nTemp;
                 }
-                // With no PVStage given and a column count above 2, the stage defaults to the
-                // stage-count value from GetNStageESN. For example, with a column part of 3 and a
-                // value of 10, PVSTAGE = 10 is written.
-                if (string.IsNullOrEmpty(sOrderPave) && nColumnN > 2) {
-                    sOrderPave = sColumnNValue;
+                // With no PVStage given and a stage count above 2, the stage defaults to the
+                // end stage (N - 1) from GetNStageESN. For example, NStage : 10 writes
+                // PVSTAGE = 9.
+                if (string.IsNullOrEmpty(sContParamVal) && nNStages > 2) {
+                    sContParamVal = sEndStage;
                 }
 
-                if (!string.IsNullOrEmpty(sOrderPave)) {
-                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " PVSTAGE = " + sOrderPave + " " + "\\ ";
+                if (!string.IsNullOrEmpty(sContParamVal)) {
+                    sScreen = "\\ CONTROLLERS CONTROL-NAME = " + sContShort + " PVSTAGE = " + sContParamVal + " " + "\\ ";
                     sGlobalBlockList.Add(sScreen);
                 }
             }

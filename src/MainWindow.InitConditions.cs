@@ -104,13 +104,13 @@ namespace ConvBspfToBkp
                 // With no Inert keyword, the code falls back to nitrogen. One INERT line is
                 // written for every entry equal to "N2" or "NITROGEN", and the message names the
                 // last one matched.
-                int iNeonIndex = sCompDefList.Count;
+                int iCompCount = sCompDefList.Count;
 
                 bool bf2 = false;
                 string sTmpStr3 = "";
-                if (iNeonIndex > 0)
+                if (iCompCount > 0)
                 {
-                    for (int ii = 0; ii < iNeonIndex; ii++)
+                    for (int ii = 0; ii < iCompCount; ii++)
                     {
                         if (sCompDefList[ii] == "N2" || sCompDefList[ii] == "NITROGEN")
                         {
@@ -444,7 +444,7 @@ namespace ConvBspfToBkp
                 // The receiver basis defaults to MOLE-FRAC. Only the four exact values produce
                 // composition lines.
                 if (string.IsNullOrWhiteSpace(sDCompBasis)) { sDCompBasis = "MOLE-FRAC"; }
-                if ((sDCompBasis == "MOLE-FRAC"))
+                if (sDCompBasis == "MOLE-FRAC")
                 {
                     // mole fraction distRecv mMInit
                     // build d-compsite cmds for distrecv MolFrac
@@ -500,15 +500,15 @@ namespace ConvBspfToBkp
                     // list covers all components and is built only once, on the first receiver
                     // that has any value. If no receiver has values, no D-COMPOSIT2 block is
                     // written.
-                    bool bIsZ1 = false;
-                    int sI_zz;
+                    bool bCidListBuilt = false;
+                    int iDRCnt;
                     sCompDefList3.Clear();
                     for (int ii = 1; ii <= iDistRecv; ii++)
                     {
                         sDicTmpVals.Clear();
-                        for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                        for (int iComp = 0; iComp < iCompDefList; iComp++)
                         {
-                            sLine = "DistRecv(" + ii.ToString() + ").ZInitial(\"" + this.sCompDefList[zzcd] + "\") :";
+                            sLine = "DistRecv(" + ii.ToString() + ").ZInitial(\"" + this.sCompDefList[iComp] + "\") :";
                             FindLineVal(
                                 ref sVariableListUpp,
                                 ref sLine,
@@ -518,31 +518,28 @@ namespace ConvBspfToBkp
                                 sVal = TrancateTo18(sVal);
                                 // Dictionary.Add throws if sCompDefList holds the same component
                                 // name twice.
-                                sDicTmpVals.Add(this.sCompDefList[zzcd],sVal);
+                                sDicTmpVals.Add(this.sCompDefList[iComp],sVal);
                             }
                         }
-                        sI_zz = sDicTmpVals.Count;
-                        if (sI_zz != 0)
+                        iDRCnt = sDicTmpVals.Count;
+                        if (iDRCnt != 0)
                         {
-                            if (!bIsZ1)
+                            if (!bCidListBuilt)
                             {
-                                bIsZ1 = true;
-                                for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                                bCidListBuilt = true;
+                                for (int iComp = 0; iComp < iCompDefList; iComp++)
                                 {
-                                    sLineCont = "1 D-CID = " + this.sCompDefList[zzcd];
+                                    sLineCont = "1 D-CID = " + this.sCompDefList[iComp];
                                     sCompDefList2.Add(sLineCont);
                                 }
                             }
 
                         }
-                        if (sI_zz != 0)
+                        if (iDRCnt != 0)
                         {
                             foreach (KeyValuePair<string, string> pair in sDicTmpVals)
                             {
-                                var y = pair.Key;
-                                var z = pair.Value;
-
-                               sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + y + " D-ZINITIAL = " + TrancateTo18(z) + " <0> <0>";
+                               sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + pair.Key + " D-ZINITIAL = " + TrancateTo18(pair.Value) + " <0> <0>";
                                sCompDefList3.Add(sLineCont);
                             }
 
@@ -558,21 +555,21 @@ namespace ConvBspfToBkp
                     {
                         sLineCont = "\\ D-COMPOSIT2 " + sCompDefList2[0] + " ";
                         sGlobalBlockList.Add(sLineCont);
-                        sI_zz = 0;
+                        iDRCnt = 0;
                         sLineCont = "";
                         for (int ii = 1; ii < iCompDef; ii++)
                         {
-                            if (sI_zz == 2)
+                            if (iDRCnt == 2)
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList2[ii] + " ";
                                 sGlobalBlockList.Add(sLineCont);
                                 sLineCont = "";
-                                sI_zz = 0;
+                                iDRCnt = 0;
                             }
                             else
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList2[ii] + " ";
-                                sI_zz = sI_zz + 1;
+                                iDRCnt = iDRCnt + 1;
                             }
                         }
                         sGlobalBlockList.Add(sLineCont);
@@ -581,22 +578,22 @@ namespace ConvBspfToBkp
                         // last one. For example, 5 entries give lines of 2, 2 and 1, and the final
                         // line is closed by the check after the loop.
                         iCompDef = sCompDefList3.Count;
-                        sI_zz = 0;
+                        iDRCnt = 0;
                         sLineCont = "";
                         for (int ii = 0; ii < iCompDef; ii++)
                         {
-                            if (sI_zz == 1)
+                            if (iDRCnt == 1)
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList3[ii] + " ";
                                 if (ii == iCompDef - 1) { sLineCont += "\\ "; }
                                 sGlobalBlockList.Add(sLineCont);
                                 sLineCont = "";
-                                sI_zz = 0;
+                                iDRCnt = 0;
                             }
                             else
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList3[ii] + " ";
-                                sI_zz = sI_zz + 1;
+                                iDRCnt = iDRCnt + 1;
                             }
                         }
                         if (!string.IsNullOrEmpty(sLineCont))
@@ -610,21 +607,21 @@ namespace ConvBspfToBkp
 
                 // start of distrecv mole holdup basis
 
-                if ((sDCompBasis == "MOLE-HOLDUP"))
+                if (sDCompBasis == "MOLE-HOLDUP")
                 {
-                    bool bIsZ1 = false;
+                    bool bCidListBuilt = false;
                     int iDRCnt = 0;
                     sCompDefList3.Clear();
                     // Holdup entries carry the mole unit suffix instead of the fixed " <0> <0> "
                     // used for fractions.
-                    string sWorkDrumVolFrac = GetRowCol("Moles");
+                    string sHoldupRowCol = GetRowCol("Moles");
                     int iCntOfCmpDef;
                     for (int ii = 1; ii <= iDistRecv; ii++)
                     {
                         sDicTmpVals.Clear();
-                        for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                        for (int iComp = 0; iComp < iCompDefList; iComp++)
                         {
-                            sLine = "DistRecv(" + ii.ToString() + ").McInitial(\"" + this.sCompDefList[zzcd] + "\") :";
+                            sLine = "DistRecv(" + ii.ToString() + ").McInitial(\"" + this.sCompDefList[iComp] + "\") :";
                             FindLineVal(
                                 ref sVariableListUpp,
                                 ref sLine,
@@ -632,18 +629,18 @@ namespace ConvBspfToBkp
                             if (!string.IsNullOrEmpty(sVal))
                             {
                                 sVal = TrancateTo18(sVal);
-                                sDicTmpVals.Add(this.sCompDefList[zzcd], sVal);
+                                sDicTmpVals.Add(this.sCompDefList[iComp], sVal);
                             }
                         }
                         iDRCnt = sDicTmpVals.Count;
                         if (iDRCnt != 0)
                         {
-                            if (!bIsZ1)
+                            if (!bCidListBuilt)
                             {
-                                bIsZ1 = true;
-                                for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                                bCidListBuilt = true;
+                                for (int iComp = 0; iComp < iCompDefList; iComp++)
                                 {
-                                    sLineCont = "1 D-CID = " + this.sCompDefList[zzcd];
+                                    sLineCont = "1 D-CID = " + this.sCompDefList[iComp];
                                     sCompDefList2.Add(sLineCont);
                                 }
 
@@ -654,10 +651,7 @@ namespace ConvBspfToBkp
                         {
                             foreach (KeyValuePair<string, string> pair in sDicTmpVals)
                             {
-                                var y = pair.Key;
-                                var z = pair.Value;
-
-                                sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + y + " D-MCINITIAL = " + TrancateTo18(z) + " " + sWorkDrumVolFrac;
+                                sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + pair.Key + " D-MCINITIAL = " + TrancateTo18(pair.Value) + " " + sHoldupRowCol;
                                 sCompDefList3.Add(sLineCont);
                             }
 
@@ -718,7 +712,7 @@ namespace ConvBspfToBkp
                 }
                 //  end of distrecv mole holdup
 
-                if ((sDCompBasis == "MASS-FRAC"))
+                if (sDCompBasis == "MASS-FRAC")
                 {
                     // mass fraction distRecv mMInit
                     // build d-compsite cmds for distrecv MassFrac
@@ -746,15 +740,15 @@ namespace ConvBspfToBkp
                         }
                     }
 
-                    bool bIsZ1 = false;
-                    int sI_zz;
+                    bool bCidListBuilt = false;
+                    int iDRCnt;
                     sCompDefList3.Clear();
                     for (int ii = 1; ii <= iDistRecv; ii++)
                     {
                         sDicTmpVals.Clear();
-                        for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                        for (int iComp = 0; iComp < iCompDefList; iComp++)
                         {
-                            sLine = "DistRecv(" + ii.ToString() + ").ZmInitial(\"" + this.sCompDefList[zzcd] + "\") :";
+                            sLine = "DistRecv(" + ii.ToString() + ").ZmInitial(\"" + this.sCompDefList[iComp] + "\") :";
                             FindLineVal(
                                 ref sVariableListUpp,
                                 ref sLine,
@@ -762,32 +756,29 @@ namespace ConvBspfToBkp
                             if (!string.IsNullOrEmpty(sVal))
                             {
                                 sVal = TrancateTo18(sVal);
-                                sDicTmpVals.Add(this.sCompDefList[zzcd], sVal);
+                                sDicTmpVals.Add(this.sCompDefList[iComp], sVal);
                             }
                         }
-                        sI_zz = sDicTmpVals.Count;
-                        if (sI_zz != 0)
+                        iDRCnt = sDicTmpVals.Count;
+                        if (iDRCnt != 0)
                         {
-                            if (!bIsZ1)
+                            if (!bCidListBuilt)
                             {
-                                bIsZ1 = true;
-                                for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                                bCidListBuilt = true;
+                                for (int iComp = 0; iComp < iCompDefList; iComp++)
                                 {
-                                    sLineCont = "1 D-CID = " + this.sCompDefList[zzcd];
+                                    sLineCont = "1 D-CID = " + this.sCompDefList[iComp];
                                     sCompDefList2.Add(sLineCont);
                                 }
 
                             }
 
                         }
-                        if (sI_zz != 0)
+                        if (iDRCnt != 0)
                         {
                             foreach (KeyValuePair<string, string> pair in sDicTmpVals)
                             {
-                                var y = pair.Key;
-                                var z = pair.Value;
-
-                                sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + y + " D-MZINITIAL = " + TrancateTo18(z) + " <0> <0>";
+                                sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + pair.Key + " D-MZINITIAL = " + TrancateTo18(pair.Value) + " <0> <0>";
                                 sCompDefList3.Add(sLineCont);
                             }
 
@@ -801,42 +792,42 @@ namespace ConvBspfToBkp
                     {
                         sLineCont = "\\ D-COMPOSIT2 " + sCompDefList2[0] + " ";
                         sGlobalBlockList.Add(sLineCont);
-                        sI_zz = 0;
+                        iDRCnt = 0;
                         sLineCont = "";
                         for (int ii = 1; ii < iCompDef; ii++)
                         {
-                            if (sI_zz == 2)
+                            if (iDRCnt == 2)
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList2[ii] + " ";
                                 sGlobalBlockList.Add(sLineCont);
                                 sLineCont = "";
-                                sI_zz = 0;
+                                iDRCnt = 0;
                             }
                             else
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList2[ii] + " ";
-                                sI_zz = sI_zz + 1;
+                                iDRCnt = iDRCnt + 1;
                             }
                         }
                         sGlobalBlockList.Add(sLineCont);
 
                         iCompDef = sCompDefList3.Count;
-                        sI_zz = 0;
+                        iDRCnt = 0;
                         sLineCont = "";
                         for (int ii = 0; ii < iCompDef; ii++)
                         {
-                            if (sI_zz == 1)
+                            if (iDRCnt == 1)
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList3[ii] + " ";
                                 if(ii == iCompDef - 1) { sLineCont += "\\ "; }
                                 sGlobalBlockList.Add(sLineCont);
                                 sLineCont = "";
-                                sI_zz = 0;
+                                iDRCnt = 0;
                             }
                             else
                             {
                                 sLineCont = sLineCont + "/ " + sCompDefList3[ii] + " ";
-                                sI_zz = sI_zz + 1;
+                                iDRCnt = iDRCnt + 1;
                             }
                         }
                         if (!string.IsNullOrEmpty(sLineCont))
@@ -849,20 +840,20 @@ namespace ConvBspfToBkp
 
                 // start of distrecv mass holdup
 
-                if ((sDCompBasis == "MASS-HOLDUP"))
+                if (sDCompBasis == "MASS-HOLDUP")
                 {
-                    bool bIsZ1 = false;
+                    bool bCidListBuilt = false;
                     int iDRCnt = 0;
                     sCompDefList3.Clear();
                     // Mass holdups use the mass unit suffix on every entry.
-                    string sWorkDrumVolFrac = GetRowCol("Mass");
+                    string sHoldupRowCol = GetRowCol("Mass");
                     int iCntOfCmpDef;
                     for (int ii = 1; ii <= iDistRecv; ii++)
                     {
                         sDicTmpVals.Clear();
-                        for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                        for (int iComp = 0; iComp < iCompDefList; iComp++)
                         {
-                            sLine = "DistRecv(" + ii.ToString() + ").MmcInitial(\"" + this.sCompDefList[zzcd] + "\") :";
+                            sLine = "DistRecv(" + ii.ToString() + ").MmcInitial(\"" + this.sCompDefList[iComp] + "\") :";
                             FindLineVal(
                                 ref sVariableListUpp,
                                 ref sLine,
@@ -870,18 +861,18 @@ namespace ConvBspfToBkp
                             if (!string.IsNullOrEmpty(sVal))
                             {
                                 sVal = TrancateTo18(sVal);
-                                sDicTmpVals.Add(this.sCompDefList[zzcd], sVal);
+                                sDicTmpVals.Add(this.sCompDefList[iComp], sVal);
                             }
                         }
                         iDRCnt = sDicTmpVals.Count;
                         if (iDRCnt != 0)
                         {
-                            if (!bIsZ1)
+                            if (!bCidListBuilt)
                             {
-                                bIsZ1 = true;
-                                for (int zzcd = 0; zzcd < iCompDefList; zzcd++)
+                                bCidListBuilt = true;
+                                for (int iComp = 0; iComp < iCompDefList; iComp++)
                                 {
-                                    sLineCont = "1 D-CID = " + this.sCompDefList[zzcd];
+                                    sLineCont = "1 D-CID = " + this.sCompDefList[iComp];
                                     sCompDefList2.Add(sLineCont);
                                 }
 
@@ -892,10 +883,7 @@ namespace ConvBspfToBkp
                         {
                             foreach (KeyValuePair<string, string> pair in sDicTmpVals)
                             {
-                                var y = pair.Key;
-                                var z = pair.Value;
-
-                                sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + y + " D-MMCINITIAL = " + TrancateTo18(z) + " " + sWorkDrumVolFrac;
+                                sLineCont = "D-RECV2 = " + ii.ToString() + " D-CID = " + pair.Key + " D-MMCINITIAL = " + TrancateTo18(pair.Value) + " " + sHoldupRowCol;
                                 sCompDefList3.Add(sLineCont);
                             }
 
@@ -976,22 +964,22 @@ namespace ConvBspfToBkp
                 // Sd Receivers added as needed
                 // Pot liquid SDR
                 // Pot vapor SDR
-                string sProdStageInput = "";
-                string sRFlowBasis = "";
-                string sProdPhaseStr = "";
+                string sNStages = "";
+                string sEndStage = "";
+                string sStartStage = "";
                 // GetNStageESN supplies the stage used when a receiver has no Stage keyword.
                 GetNStageESN
                     (ref sVariableListUpp,
-                     ref sRFlowBasis,
-                     ref sProdPhaseStr,
-                     ref sProdStageInput);
+                     ref sEndStage,
+                     ref sStartStage,
+                     ref sNStages);
 
                 int iCompDef;
                 iCompDef = this.sCompDefList.Count;
                 string sLineCont = "";
                 string sLine;
                 string sVal = "";
-                string sTmpVarA2 = "";
+                string sRowCol = "";
                 string sCidList = "";
                 string sSDRecCompBasis = "";
 
@@ -1023,7 +1011,7 @@ namespace ConvBspfToBkp
                     sLineCont = "\\ PRODUCT SDRECV-NAME = " + sValue + " ";
 
                     // SDRecv(\"potTotalOnStageN\").Stage
-                    sLine = "SDRecv(\"" + sKey + "\").Stage :"; ;
+                    sLine = "SDRecv(\"" + sKey + "\").Stage :";
                     sVal = "";
                     FindLineVal(
                              ref sVariableListUpp,
@@ -1031,7 +1019,7 @@ namespace ConvBspfToBkp
                              ref sVal);
                     if (string.IsNullOrEmpty(sVal))
                     {
-                        sVal = sProdStageInput;
+                        sVal = sNStages;
                     }
                     if (!string.IsNullOrEmpty(sVal))
                     {
@@ -1039,7 +1027,7 @@ namespace ConvBspfToBkp
                     }
 
                     // SDRecv("potTotalOnStageN").Phase
-                    sLine = "SDRecv(\"" + sKey + "\").Phase :"; ;
+                    sLine = "SDRecv(\"" + sKey + "\").Phase :";
                     sVal = "";
                     FindLineVal(
                              ref sVariableListUpp,
@@ -1064,7 +1052,7 @@ namespace ConvBspfToBkp
 
                     // SDRecv("potTotalOnStageN").FlowBasis
                     // legal values - MASS, MOLE
-                    sLine = "SDRecv(\"" + sKey + "\").FlowBasis :"; ;
+                    sLine = "SDRecv(\"" + sKey + "\").FlowBasis :";
                     sVal = "";
                     FindLineVal(
                              ref sVariableListUpp,
@@ -1113,7 +1101,7 @@ namespace ConvBspfToBkp
                         if (sSDRecCompBasis == "MASS-FRAC")
                         {
                             // MmInitial
-                            sLine = "SDReceivers(\"" + sKey + "\").MmInitial :"; ;
+                            sLine = "SDReceivers(\"" + sKey + "\").MmInitial :";
                             sVal = "";
                             FindLineVal(
                                      ref sVariableListUpp,
@@ -1126,16 +1114,16 @@ namespace ConvBspfToBkp
                             }
                             if (!string.IsNullOrEmpty(sVal))
                             {
-                               sTmpVarA2 = GetRowCol("Mass");
+                               sRowCol = GetRowCol("Mass");
                                sVal = TrancateTo18(sVal);
-                               sLineCont = "\\ SD-COMPOSIT1 1 / SD-RECV1 = " + sValue + " SD-MMINITIAL = " + sVal + sTmpVarA2 + "\\ ";
+                               sLineCont = "\\ SD-COMPOSIT1 1 / SD-RECV1 = " + sValue + " SD-MMINITIAL = " + sVal + sRowCol + "\\ ";
                                sGlobalBlockList.Add(sLineCont);
                             }
                         }
                         if (sSDRecCompBasis == "MOLE-FRAC")
                         {
                             // MInitial
-                            sLine = "SDReceivers(\"" + sKey + "\").MInitial :"; ;
+                            sLine = "SDReceivers(\"" + sKey + "\").MInitial :";
                             sVal = "";
                             FindLineVal(
                                      ref sVariableListUpp,
@@ -1148,9 +1136,9 @@ namespace ConvBspfToBkp
                             }
                             if (!string.IsNullOrEmpty(sVal))
                             {
-                                sTmpVarA2 = GetRowCol("Moles");
+                                sRowCol = GetRowCol("Moles");
                                 sVal = TrancateTo18(sVal);
-                                sLineCont = "\\ SD-COMPOSIT1 1 / SD-RECV1 = " + sValue + " SD-MINITIAL = " + sVal + sTmpVarA2 + "\\ ";
+                                sLineCont = "\\ SD-COMPOSIT1 1 / SD-RECV1 = " + sValue + " SD-MINITIAL = " + sVal + sRowCol + "\\ ";
                                 sGlobalBlockList.Add(sLineCont);
                             }
                         }
@@ -1158,7 +1146,7 @@ namespace ConvBspfToBkp
                         // ------------------------
                         if (sSDRecCompBasis == "MOLE-FRAC")
                         {
-                            sTmpVarA2 = " <0> <0> ";
+                            sRowCol = " <0> <0> ";
                             sCidList = "\\ SD-COMPOSIT2 ";
                             sLineCont = "";
                             string[] sTmpBits;
@@ -1171,7 +1159,7 @@ namespace ConvBspfToBkp
                                 sCidList = sCidList + "1 SD-CID = " + this.sCompDefList[ii] + " / ";
                                 sLineCont = sLineCont + "SD-RECV2 = " + sValue + " SD-CID = " + this.sCompDefList[ii] + " ";
                                 
-                                sLine = "SDReceivers(\"" + sKey + "\").ZInitial(\"" + this.sCompDefList[ii] + "\") :"; ;
+                                sLine = "SDReceivers(\"" + sKey + "\").ZInitial(\"" + this.sCompDefList[ii] + "\") :";
                                 sVal = "";
                                 FindLineVal(
                                         ref sVariableListUpp,
@@ -1180,7 +1168,7 @@ namespace ConvBspfToBkp
                                 if (!string.IsNullOrEmpty(sVal))
                                 {
                                     sVal = TrancateTo18(sVal);
-                                    sLineCont = sLineCont + "SD-ZINITIAL = " + sVal + sTmpVarA2;
+                                    sLineCont = sLineCont + "SD-ZINITIAL = " + sVal + sRowCol;
                                 }
                                 if (ii == iCompDef - 1) { sLineCont += "\\ "; } else { sLineCont += "/ "; }
                             }
@@ -1218,7 +1206,7 @@ namespace ConvBspfToBkp
                         {
                             // Mole holdups use the mole unit suffix. The layout matches the
                             // mole-fraction case.
-                            sTmpVarA2 = GetRowCol("Moles");
+                            sRowCol = GetRowCol("Moles");
                             sCidList = "\\ SD-COMPOSIT2 ";
                             sLineCont = "";
                             string[] sTmpBits;
@@ -1228,7 +1216,7 @@ namespace ConvBspfToBkp
                                 sCidList = sCidList + "1 SD-CID = " + this.sCompDefList[ii] + " / ";
                                 sLineCont = sLineCont + "SD-RECV2 = " + sValue + " SD-CID = " + this.sCompDefList[ii] + " ";
 
-                                sLine = "SDReceivers(\"" + sKey + "\").McInitial(\"" + this.sCompDefList[ii] + "\") :"; ;
+                                sLine = "SDReceivers(\"" + sKey + "\").McInitial(\"" + this.sCompDefList[ii] + "\") :";
                                 sVal = "";
                                 FindLineVal(
                                         ref sVariableListUpp,
@@ -1237,7 +1225,7 @@ namespace ConvBspfToBkp
                                 if (!string.IsNullOrEmpty(sVal))
                                 {
                                     sVal = TrancateTo18(sVal);
-                                    sLineCont = sLineCont + "SD-MCINITIAL = " + sVal + sTmpVarA2;
+                                    sLineCont = sLineCont + "SD-MCINITIAL = " + sVal + sRowCol;
                                 }
                                 if (ii == iCompDef - 1) { sLineCont += "\\ "; } else { sLineCont += "/ "; }
                             }
@@ -1271,7 +1259,7 @@ namespace ConvBspfToBkp
                         {
                             // Mass fractions are dimensionless and use the fixed " <0> <0> "
                             // suffix.
-                            sTmpVarA2 = " <0> <0> ";
+                            sRowCol = " <0> <0> ";
                             sCidList = "\\ SD-COMPOSIT2 ";
                             sLineCont = "";
                             string[] sTmpBits;
@@ -1281,7 +1269,7 @@ namespace ConvBspfToBkp
                                 sCidList = sCidList + "1 SD-CID = " + this.sCompDefList[ii] + " / ";
                                 sLineCont = sLineCont + "SD-RECV2 = " + sValue + " SD-CID = " + this.sCompDefList[ii] + " ";
 
-                                sLine = "SDReceivers(\"" + sKey + "\").ZmInitial(\"" + this.sCompDefList[ii] + "\") :"; ;
+                                sLine = "SDReceivers(\"" + sKey + "\").ZmInitial(\"" + this.sCompDefList[ii] + "\") :";
                                 sVal = "";
                                 FindLineVal(
                                         ref sVariableListUpp,
@@ -1290,7 +1278,7 @@ namespace ConvBspfToBkp
                                 if (!string.IsNullOrEmpty(sVal))
                                 {
                                     sVal = TrancateTo18(sVal);
-                                    sLineCont = sLineCont + "SD-ZMINITIAL = " + sVal + sTmpVarA2;
+                                    sLineCont = sLineCont + "SD-ZMINITIAL = " + sVal + sRowCol;
                                 }
                                 if (ii == iCompDef - 1) { sLineCont += "\\ "; } else { sLineCont += "/ "; }
                             }
@@ -1323,7 +1311,7 @@ namespace ConvBspfToBkp
                         if (sSDRecCompBasis == "MASS-HOLDUP")
                         {
                             // Mass holdups use the mass unit suffix and are written as SD-MMCINIT.
-                            sTmpVarA2 = GetRowCol("Mass");
+                            sRowCol = GetRowCol("Mass");
                             sCidList = "\\ SD-COMPOSIT2 ";
                             sLineCont = "";
                             string[] sTmpBits;
@@ -1333,7 +1321,7 @@ namespace ConvBspfToBkp
                                 sCidList = sCidList + "1 SD-CID = " + this.sCompDefList[ii] + " / ";
                                 sLineCont = sLineCont + "SD-RECV2 = " + sValue + " SD-CID = " + this.sCompDefList[ii] + " ";
 
-                                sLine = "SDReceivers(\"" + sKey + "\").MmcInitial(\"" + this.sCompDefList[ii] + "\") :"; ;
+                                sLine = "SDReceivers(\"" + sKey + "\").MmcInitial(\"" + this.sCompDefList[ii] + "\") :";
                                 sVal = "";
                                 FindLineVal(
                                         ref sVariableListUpp,
@@ -1342,7 +1330,7 @@ namespace ConvBspfToBkp
                                 if (!string.IsNullOrEmpty(sVal))
                                 {
                                     sVal = TrancateTo18(sVal);
-                                    sLineCont = sLineCont + "SD-MMCINIT = " + sVal + sTmpVarA2;
+                                    sLineCont = sLineCont + "SD-MMCINIT = " + sVal + sRowCol;
                                 }
                                 if (ii == iCompDef - 1) { sLineCont += "\\ "; } else { sLineCont += "/ "; }
                             }
