@@ -26,13 +26,13 @@ namespace ConvBspfToBkp
             // Выделение информации по колонне
 
 
-            string sVar = "";
-            string sESN = "";
+            string sEndStage = "";
+            string sStartStage = "";
             string sNStages = "";
-            // sESN and sVar are later used as the stage bounds of a section when its StartStage or
+            // sStartStage and sEndStage are later used as the stage bounds of a section when its StartStage or
             // EndStage line is missing or blank. sNStages only feeds the "at least 3 stages" test
             // further down.
-            GetNStageESN(ref sVariableListUpp, ref sVar, ref sESN, ref sNStages);
+            GetNStageESN(ref sVariableListUpp, ref sEndStage, ref sStartStage, ref sNStages);
             int iNStages = 0;
             // If sNStages is not an integer, iNStages stays 0. The PressureHoldups default then
             // never fires, because 0 - 1 is less than 2.
@@ -115,7 +115,7 @@ namespace ConvBspfToBkp
 
                                 // Both ends parsed. If val20 is greater than val21, the loop adds
                                 // nothing, so a reversed range contributes no sections.
-                                if (bval20 && bval21 != false)
+                                if (bval20 && bval21)
                                 {
                                     for (int j = val20; j <= val21; j++)
                                     {
@@ -194,7 +194,7 @@ namespace ConvBspfToBkp
 
             string sInternalsSections = "";
 
-            int sVariableListInternalsCount = sVariableListInternals.Count;
+            int iVariableListInternalsCount = sVariableListInternals.Count;
 
 
 
@@ -212,13 +212,13 @@ namespace ConvBspfToBkp
             // в cfg-файле колонки есть 1 или несколько строк вида "InternalsSections(", но отсутствует строка "InternalsSec :" (то есть присутствует описание внутренностей в колонках, но отсутствует описание секций внутренностей в колонках)
             // Номера секций берутся из строк вида "InternalsSections( N).Internals :"
 
-            if ((InternalsSectionsCount == 0) && (sVariableListInternalsCount > 0))
+            if ((InternalsSectionsCount == 0) && (iVariableListInternalsCount > 0))
             {
                 List<string> sInternalsTypeLines = new List<string>();
                 string stage10 = ").Internals :";
                 stage10 = stage10.ToUpper();
 
-                for (int i = 0; i < sVariableListInternalsCount; i++)
+                for (int i = 0; i < iVariableListInternalsCount; i++)
                 {
                     if (sVariableListInternals[i].Contains(stage10))
                     {
@@ -226,15 +226,15 @@ namespace ConvBspfToBkp
                     }
                 }
 
-                int sInternalsTypeLinesCount = sInternalsTypeLines.Count;
-                if (sInternalsTypeLinesCount > 0)
+                int iInternalsTypeLinesCount = sInternalsTypeLines.Count;
+                if (iInternalsTypeLinesCount > 0)
                 {
                     // This discards the implicit "1" added above, so the list holds only ids that
                     // were actually declared.
                     InternalsSectionsList.Clear();
                     sInternalsSections = "";
                     int iClose = 0;
-                    for (int i = 0; i < sInternalsTypeLinesCount; i++)
+                    for (int i = 0; i < iInternalsTypeLinesCount; i++)
                     {
                         sInternalsSections = sInternalsTypeLines[i];
                         sInternalsSections = sInternalsSections.Replace(stage3, "");
@@ -283,7 +283,7 @@ namespace ConvBspfToBkp
                 stage3 = stage3.ToUpper();
 
                 sInternalsSections = "";
-                for (int j = 0; j < sVariableListInternalsCount; j++)
+                for (int j = 0; j < iVariableListInternalsCount; j++)
                 {
                     // sInternalsSections is reset on every miss, so after the loop it is either
                     // the first matching line or empty.
@@ -408,7 +408,7 @@ namespace ConvBspfToBkp
                     sInternalsSections = "";
                     // Without any Internals line this loop finds nothing. In that case the type
                     // stays TRAY and no message is added.
-                    for (int i = 0; i < sVariableListInternalsCount; i++)
+                    for (int i = 0; i < iVariableListInternalsCount; i++)
                     {
                         if ((sVariableListInternals[i].Contains(stage9)) && (sVariableListInternals[i].Contains(stage6)))
                         {
@@ -538,7 +538,7 @@ namespace ConvBspfToBkp
             string sType = "";
 
             string stage7 = "";
-            string sIntersectionID = "";
+            string sStage = "";
 
             string stage8 = "";
 
@@ -585,40 +585,40 @@ namespace ConvBspfToBkp
                 
                 stage7 = stage7.ToUpper();
 
-                sIntersectionID = "";
+                sStage = "";
                 // Получить на какой стадии применять секцию внутренностей
-                for (int j = 0; j < sVariableListInternalsCount; j++)
+                for (int j = 0; j < iVariableListInternalsCount; j++)
                 {
                     if (sVariableListInternals[j].Contains(stage7))
                     {
-                        sIntersectionID = sVariableListInternals[j];
+                        sStage = sVariableListInternals[j];
                         break;
                     }
                 }
 
-                if (!(string.IsNullOrEmpty(sIntersectionID)))
+                if (!(string.IsNullOrEmpty(sStage)))
                 {
-                    sIntersectionID = sIntersectionID.Replace(stage7, "");
-                    sIntersectionID = sIntersectionID.Trim();
+                    sStage = sStage.Replace(stage7, "");
+                    sStage = sStage.Trim();
 
-                    // A StartStage line with an empty value falls back to sESN, the same as a
+                    // A StartStage line with an empty value falls back to sStartStage, the same as a
                     // missing line.
-                    if (string.IsNullOrEmpty(sIntersectionID))
+                    if (string.IsNullOrEmpty(sStage))
                     {
 
-                        sIntersectionID = sESN;
+                        sStage = sStartStage;
 
                     }
                 }
                 else
                 {
-                    sIntersectionID = sESN;
+                    sStage = sStartStage;
                 }
 
 
                 // The stage value is written exactly as found, quotes included. Example: "1X"
                 // stays "1X".
-                stg4 = sQstrng_beg + "CA-STAGE1 = " + sIntersectionID + " \\ ";
+                stg4 = sQstrng_beg + "CA-STAGE1 = " + sStage + " \\ ";
 
                 // добавляем строку
                 sGlobalBlockList.Add(stg4);
@@ -628,35 +628,35 @@ namespace ConvBspfToBkp
                 
                 stage8 = stage8.ToUpper();
 
-                sIntersectionID = "";
+                sStage = "";
                 // Получить на какой стадии применять секцию внутренностей
-                for (int j = 0; j < sVariableListInternalsCount; j++)
+                for (int j = 0; j < iVariableListInternalsCount; j++)
                 {
                     if (sVariableListInternals[j].Contains(stage8))
                     {
-                        sIntersectionID = sVariableListInternals[j];
+                        sStage = sVariableListInternals[j];
                         break;
                     }
                 }
 
-                if (!(string.IsNullOrEmpty(sIntersectionID)))
+                if (!(string.IsNullOrEmpty(sStage)))
                 {
-                    sIntersectionID = sIntersectionID.Replace(stage8, "");
-                    sIntersectionID = sIntersectionID.Trim();
+                    sStage = sStage.Replace(stage8, "");
+                    sStage = sStage.Trim();
 
-                    if (string.IsNullOrEmpty(sIntersectionID))
+                    if (string.IsNullOrEmpty(sStage))
                     {
-                        // EndStage falls back to sVar, not to sESN.
-                        sIntersectionID = sVar;
+                        // EndStage falls back to sEndStage, not to sStartStage.
+                        sStage = sEndStage;
                     }
                 }
                 else
                 {
-                    sIntersectionID = sVar;
+                    sStage = sEndStage;
                 }
 
 
-                stg4 = sQstrng_beg + "CA-STAGE2 = " + sIntersectionID + " \\ ";
+                stg4 = sQstrng_beg + "CA-STAGE2 = " + sStage + " \\ ";
 
                 // добавляем строку
                 sGlobalBlockList.Add(stg4);
@@ -745,16 +745,16 @@ namespace ConvBspfToBkp
 
                     bool bwarning = false;
                     
-                    CodeNameDesc_Type type1;
+                    CodeNameDesc_Type packType;
                     // The lookups are nested: type, then vendor, then material, then size. Each
                     // needs the previous one to succeed, with a zero return code, and the earlier
                     // results are passed on to narrow the search.
-                    if ((iPackType != 0) && (ATTPSR_getPackTypeByCode(iPackType, out type1) == 0))
+                    if ((iPackType != 0) && (ATTPSR_getPackTypeByCode(iPackType, out packType) == 0))
                     {
-                        sOutType = type1.name;
+                        sOutType = packType.name;
 
                         CodeNameDesc_Type vendor;
-                        if ((iVendor > 0) && (ATTPSR_getVendorByCode(iVendor, ref type1, out vendor) == 0))
+                        if ((iVendor > 0) && (ATTPSR_getVendorByCode(iVendor, ref packType, out vendor) == 0))
                         {
                             sOutVendor = vendor.name;
 
@@ -784,12 +784,12 @@ namespace ConvBspfToBkp
                             CodeName_Type mat;
                             // Because iPackMat is 0 after the CMR case, the material and size
                             // lookups are skipped there.
-                            if ((iPackMat > 0) && (ATTPSR_getMaterialByCode(iPackMat, ref type1, ref vendor, out mat) == 0))
+                            if ((iPackMat > 0) && (ATTPSR_getMaterialByCode(iPackMat, ref packType, ref vendor, out mat) == 0))
                             {
                                 sOutMat = mat.name;
 
                                 CodeName_Type size;
-                                if ((iPackdim > 0) && (ATTPSR_getPackSizeByCode(iPackdim, ref type1, ref vendor, ref mat, out size) == 0))
+                                if ((iPackdim > 0) && (ATTPSR_getPackSizeByCode(iPackdim, ref packType, ref vendor, ref mat, out size) == 0))
                                 {
                                     sOutSize = size.name;
                                 }
@@ -959,8 +959,7 @@ namespace ConvBspfToBkp
                     // This option determines whether to use HETP or height to calculate the column packed HETP.
                     // Any value other than HETP is written as HEIGHT.
                     stage2 = "InternalsSections(" + sSection + ").HpOption :";
-                    // FindLineVal does not reset sValue. If the HpOption line is missing, sValue
-                    // keeps the PackFac value read above, unless FindLineVal itself clears it.
+                    // FindLineVal clears sValue, so a missing HpOption line gives the default below.
                     FindLineVal(ref sVariableListInternals, ref stage2, ref sValue);
                     if (string.IsNullOrEmpty(sValue))
                     {
@@ -1021,14 +1020,13 @@ namespace ConvBspfToBkp
                     {
 
                         // RD #608802  В случае проблемы с распознаванием колонки и отсутствии значения Section packed height , устанавливать по умолчанию <17> <1> по заглушке.
-                        stage5 = "27.6";
-                        sValue = stage5;
+                        sValue = "27.6";
 
 
                         sValue = TrancateTo18(sValue);
 
-                        string sHeight = " <17> <1> ";
-                        stg4 = sQstrng_beg + "CA-PACK-HT = " + sValue + sHeight + "\\ ";
+                        string sHeightUnit = " <17> <1> ";
+                        stg4 = sQstrng_beg + "CA-PACK-HT = " + sValue + sHeightUnit + "\\ ";
 
                         // добавляем строку
                         sGlobalBlockList.Add(stg4);
@@ -1654,12 +1652,12 @@ namespace ConvBspfToBkp
                             // добавляем строку
                             sGlobalBlockList.Add(stg4);
 
-                            // A tray type outside 0 to 5 writes no CA-TRAYTYPE line and leaves
-                            // itype at 0, so none of the family-specific blocks run.
                             itype = 2;
                         }
 
                     }
+                    // A tray type outside 0 to 5 writes no CA-TRAYTYPE line and leaves
+                    // itype at 0, so none of the family-specific blocks run.
 
 
                     //для расчетов еще добавить данные
@@ -1671,10 +1669,6 @@ namespace ConvBspfToBkp
                     stage5 = "1.";
                     GetInternalsVar(ref sVariableListInternals, ref stage3, ref stage4, ref stage5, ref sValue, ref sUnit);
 
-                    // This stores the diameter and its unit. They are not read later; the
-                    // off-centre step reads the diameter again.
-                    sBuff1 = sValue;
-                    stage8 = sUnit;
 
                     sValue = TrancateTo18(sValue);
                     stg4 = sQstrng_beg + "CA-DIAM = " + sValue + sUnit + "\\ ";
