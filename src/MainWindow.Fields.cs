@@ -138,10 +138,10 @@ namespace ConvBspfToBkp
         /// Fills sDicNameCoef with component to stoichiometric coefficient from the reaction's
         /// "RXNPARAM("R").CSTOICH("C") : coef" lines.
         /// </summary>
-        private void FindReactDicCompNameCoef(ref Dictionary<string, double> sDicNameCoef, ref List<string> sDiaRectList, string sRxnNameFull)
+        private void FindReactDicCompNameCoef(ref Dictionary<string, double> sDicNameCoef, ref List<string> sStoichList, string sRxnNameFull)
         {
             string sPrefix = ("RxnParam(\"" + sRxnNameFull + "\").CStoich(").ToUpper();
-            foreach (string sLine in sDiaRectList)
+            foreach (string sLine in sStoichList)
             {
                 if (sLine.IndexOf(sPrefix, StringComparison.Ordinal) != 0)
                     continue;

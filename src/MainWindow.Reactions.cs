@@ -143,15 +143,13 @@ namespace ConvBspfToBkp
                 string sModelShortNameToUse = "";
                 //
                 List<string> sModelSectionList = new List<string>();
-                List<string> sDiaRectList = new List<string>();
-                List<string> sVarableNameList = new List<string>();
-                List<string> sCustomBlockList = new List<string>();
+                List<string> sStoichList = new List<string>();
                 //
                 Dictionary<string, double> sDicNameCoef = new Dictionary<string, double>();
                 //
                 int nLine = sReactionListUpp.Count;
                 sDummyUpp = "";
-                List<string> sReactModelNameList = new List<string>();
+                List<string> sRxnNameList = new List<string>();
                 //
                 foreach ( KeyValuePair<string, string> pair in sDicModelNameLongShort )
                 {
@@ -179,7 +177,7 @@ namespace ConvBspfToBkp
                     //
                     // get stoich of each compounds
                     //
-                    sDiaRectList.Clear();
+                    sStoichList.Clear();
                     //
                     int nModeSectionLine = sModelSectionList.Count;
                     //
@@ -191,7 +189,7 @@ namespace ConvBspfToBkp
                         //
                         if ( sModelSectionList[ i ].Contains( sDummyUpp ) )
                         {
-                            sDiaRectList.Add( sModelSectionList[ i ] );
+                            sStoichList.Add( sModelSectionList[ i ] );
                         }
                     }
                     //
@@ -215,7 +213,7 @@ namespace ConvBspfToBkp
                         sGlobalReactionList.RemoveAt( sGlobalReactionList.Count - 1 );
                         continue;
                     }
-                    sReactModelNameList.Clear();
+                    sRxnNameList.Clear();
                     //
                     sWords = sDummyStr.Split( ',' );
                     nWords = sWords.Length;
@@ -225,34 +223,34 @@ namespace ConvBspfToBkp
                         sWords[ i ] = sWords[ i ].Trim( '"' );
                         if ( !string.IsNullOrEmpty( sWords[ i ] ) )
                         {
-                            sReactModelNameList.Add( sWords[ i ] );
+                            sRxnNameList.Add( sWords[ i ] );
                         }
                     }
                     //
-                    if ( sReactModelNameList.Count == 0 )
+                    if ( sRxnNameList.Count == 0 )
                     {
                         sGlobalReactionList.RemoveAt( sGlobalReactionList.Count - 1 );
                         continue;
                     }
                     //
-                    Dictionary<string, string> sDicModeLongShort = new Dictionary<string, string>();
+                    Dictionary<string, string> sDicRxnLongShort = new Dictionary<string, string>();
                     //
                     sDummyUpp = "";
                     // The "RXN-" prefix is used for short reaction names, which appear as REACNAME
                     // in every REAC-DATA line.
                     sDummyStr = "RXN-";
                     //
-                    GetDicLongShort( ref sDicModeLongShort, ref sDummyStr, ref sReactModelNameList );
+                    GetDicLongShort( ref sDicRxnLongShort, ref sDummyStr, ref sRxnNameList );
                     //
                     // now get the data for each reaction
                     //
-                    int i11 = 1;
+                    int nReactNo = 1;
                     //
                     string sVariableName = "";
                     string sReactVale = "";
                     string sVariableVale = "";
                     //
-                    foreach ( KeyValuePair<string, string> pair1 in sDicModeLongShort )
+                    foreach ( KeyValuePair<string, string> pair1 in sDicRxnLongShort )
                     {
                         string sRxnNameFull = pair1.Key;
                         string sRxnNameShort = pair1.Value;
@@ -270,7 +268,7 @@ namespace ConvBspfToBkp
                         {
                             //
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! STATUS = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             sBkpLine = sBkpLine.Replace( "%", sReactVale );
                             sGlobalReactionList.Add( sBkpLine );
@@ -289,7 +287,7 @@ namespace ConvBspfToBkp
                         if ( !string.IsNullOrEmpty( sReactVale ) )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! REAC-CLASS = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             if ( sDicReatClass.ContainsKey( sReactVale ) )
                             {
@@ -302,7 +300,7 @@ namespace ConvBspfToBkp
                             sGlobalReactionList.Add( sBkpLine );
                             //
                             sBkpLine = "\\ REAC-ACT ACT-REACNO = # REAC-CLASS1 = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             if ( sDicReatClass.ContainsKey( sReactVale ) )
                             {
                                 sBkpLine = sBkpLine.Replace( "%", sDicReatClass[ sReactVale ] );
@@ -354,24 +352,24 @@ namespace ConvBspfToBkp
                                     {
                                         sCustomVarList[ i ] = sCustomVarList[ i ].Trim();
                                     }
-                                    string sVarType;
+                                    string sVarKey;
                                     //
                                     for ( int i = 0; i < nNoVar; i++ )
                                     {
                                         string sOneCustomVar = sCustomVarList[ i ];
                                         //
                                         sDummyUpp = sCustomBase + "CustomVars(" + sOneCustomVar + ").";
-                                        sVarType = sDummyUpp + "VarType :";
-                                        sVarType = sVarType.ToUpper();
-                                        FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                        sVarKey = sDummyUpp + "VarType :";
+                                        sVarKey = sVarKey.ToUpper();
+                                        FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                         //
                                         sDummyStr = sDummyStr.Trim();
                                         //
                                         if ( sDummyStr == "REACTION PARAMETER" )
                                         {
-                                            sVarType = sDummyUpp + "VarValue :";
-                                            sVarType = sVarType.ToUpper();
-                                            FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                            sVarKey = sDummyUpp + "VarValue :";
+                                            sVarKey = sVarKey.ToUpper();
+                                            FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                             sDummyStr = sDummyStr.Trim();
                                             //
                                             if ( !string.IsNullOrEmpty( sDummyStr ) )
@@ -400,16 +398,16 @@ namespace ConvBspfToBkp
                                         }
                                     }
                                     //
-                                    string sCustVarType;
+                                    string sCustVarRowCol;
                                     //
                                     for ( int i = 0; i < nNoVar; i++ )
                                     {
                                         string sOneCustomVar = sCustomVarList[ i ];
                                         //
                                         sDummyUpp = sCustomBase + "CustomVars(" + sOneCustomVar + ").";
-                                        sVarType = sDummyUpp + "VarType :";
-                                        sVarType = sVarType.ToUpper();
-                                        FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                        sVarKey = sDummyUpp + "VarType :";
+                                        sVarKey = sVarKey.ToUpper();
+                                        FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                         //
                                         sDummyStr = sDummyStr.Trim();
                                         //
@@ -424,33 +422,33 @@ namespace ConvBspfToBkp
                                                 sDummyStr = "MOLARITY";
                                             }
                                             // Types not listed below, such as mole fraction, leave
-                                            // sCustVarType empty. Those variables are written with
+                                            // sCustVarRowCol empty. Those variables are written with
                                             // no unit.
-                                            sCustVarType = "";
-                                            string sBgecType = "";
+                                            sCustVarRowCol = "";
+                                            string sUomType = "";
                                             //
                                             if ( sDummyStr == "MOLARITY" )
                                             {
-                                                sCustVarType = GetRowCol( "MolarDensity" );
-                                                sBgecType = "MolarDensity";
+                                                sCustVarRowCol = GetRowCol( "MolarDensity" );
+                                                sUomType = "MolarDensity";
                                             }
                                             if ( sDummyStr == "TEMPERATURE" )
                                             {
-                                                sCustVarType = GetRowCol( "Temperature" );
-                                                sBgecType = "Temperature";
+                                                sCustVarRowCol = GetRowCol( "Temperature" );
+                                                sUomType = "Temperature";
                                             }
                                             if ( sDummyStr == "MASS CONCENTRATION" )
                                             {
-                                                sCustVarType = GetRowCol( "MassDensity" );
-                                                sBgecType = "MassDensity";
+                                                sCustVarRowCol = GetRowCol( "MassDensity" );
+                                                sUomType = "MassDensity";
                                             }
                                             if ( sDummyStr == "PARTIAL PRESSURE" ||
                                                 sDummyStr == "FUGACITY" ||
                                                 sDummyStr == "PRESSURE" ||
                                                 sDummyStr == "SATURATION PRESSURE" )
                                             {
-                                                sCustVarType = GetRowCol( "Pressure" );
-                                                sBgecType = "Pressure";
+                                                sCustVarRowCol = GetRowCol( "Pressure" );
+                                                sUomType = "Pressure";
                                             }
                                             //
                                             string sOneCustVar = sOneCustomVar.Trim( '"' );
@@ -458,9 +456,9 @@ namespace ConvBspfToBkp
                                             // this point, or the indexer throws.
                                             string sReaCusVarType = sDicReatCBasis[ sDummyStr ];
                                             //
-                                            sVarType = sDummyUpp + "VarComp :";
-                                            sVarType = sVarType.ToUpper();
-                                            FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                            sVarKey = sDummyUpp + "VarComp :";
+                                            sVarKey = sVarKey.ToUpper();
+                                            FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                             string sVarComp = sDummyStr.Trim();
                                             //
                                             string sVarPhase = "";
@@ -480,12 +478,12 @@ namespace ConvBspfToBkp
                                             sVarPhase = sDicReatPhase[ sReactVale ];
                                             //
                                             sDummyUpp = sCustomBase + "CustomVars(" + sOneCustomVar + ").";
-                                            sVarType = sDummyUpp + "VarUnits :";
-                                            sVarType = sVarType.ToUpper();
-                                            FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                            sVarKey = sDummyUpp + "VarUnits :";
+                                            sVarKey = sVarKey.ToUpper();
+                                            FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                             string sVarUnits = sDummyStr.Trim();
                                             //
-                                            if ( !string.IsNullOrEmpty( sCustVarType ) )
+                                            if ( !string.IsNullOrEmpty( sCustVarRowCol ) )
                                             {
                                                 // UOMTable is filtered to the entries of this
                                                 // physical type, and the file's unit-set name is
@@ -497,7 +495,7 @@ namespace ConvBspfToBkp
                                                 for ( int i3 = 0; i3 < nLen; i3++ )
                                                 {
                                                     uOMtruc = UOMTable[ i3 ];
-                                                    if ( string.Compare( uOMtruc.acmUOMtype, sBgecType, StringComparison.OrdinalIgnoreCase ) == 0 )
+                                                    if ( string.Compare( uOMtruc.acmUOMtype, sUomType, StringComparison.OrdinalIgnoreCase ) == 0 )
                                                     {
                                                         uOMtrucsA.Add( uOMtruc );
                                                     }
@@ -545,7 +543,7 @@ namespace ConvBspfToBkp
                                             // doubled.
                                             sVarUnits = "\"" + sVarUnits + "\"";
                                             //
-                                            if ( string.IsNullOrEmpty( sCustVarType ) )
+                                            if ( string.IsNullOrEmpty( sCustVarRowCol ) )
                                             {
                                                 sBkpLine = "\\ CUSTOM-VAR VARIABLEID = # VAR-TYPE = % VAR-CID = ! VAR-SUBS = MIXED VAR-PHASE = ? \\ ";
                                                 string sSearchCh = "_";
@@ -562,7 +560,7 @@ namespace ConvBspfToBkp
                                                 sGlobalReactionList.Add( sBkpLine );
                                             }
                                             else
-                                                if ( sBgecType == "Temperature" || sBgecType == "Pressure" )
+                                                if ( sUomType == "Temperature" || sUomType == "Pressure" )
                                             {
                                                 if ( sReaCusVarType == "SATURATIONP" )
                                                 {
@@ -637,7 +635,7 @@ namespace ConvBspfToBkp
                                         //
                                         sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! REAC-CLASS = CUSTOM CUSTOM = RATE \\ ";
                                         //
-                                        sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                        sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                         sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                         //
                                         sGlobalReactionList.Add( sBkpLine );
@@ -649,26 +647,26 @@ namespace ConvBspfToBkp
                                         string sOneCustomVar = sCustomVarList[ i ];
                                         //
                                         sDummyUpp = sCustomBase + "CustomVars(" + sOneCustomVar + ").";
-                                        sVarType = sDummyUpp + "VarType :";
-                                        sVarType = sVarType.ToUpper();
-                                        FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                        sVarKey = sDummyUpp + "VarType :";
+                                        sVarKey = sVarKey.ToUpper();
+                                        FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                         //
                                         sDummyStr = sDummyStr.Trim();
                                         //
                                         if ( sDummyStr == "INTERMEDIATE VARIABLE" )
                                         {
-                                            sVarType = sDummyUpp + "VarEqn :";
-                                            sVarType = sVarType.ToUpper();
-                                            FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                            sVarKey = sDummyUpp + "VarEqn :";
+                                            sVarKey = sVarKey.ToUpper();
+                                            FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                             string sExp = sDummyStr.Trim();
                                             //
                                             sExp = "\"" + sExp + "\"";
                                             //
-                                            sVarType = sDummyUpp + "VarUnits :";
-                                            sVarType = sVarType.ToUpper();
+                                            sVarKey = sDummyUpp + "VarUnits :";
+                                            sVarKey = sVarKey.ToUpper();
                                             // The units read here are not used in the line that is
                                             // written.
-                                            FindLineVal( ref sCustomList, ref sVarType, ref sDummyStr );
+                                            FindLineVal( ref sCustomList, ref sVarKey, ref sDummyStr );
                                             //
                                             sBkpLine = "\\ CUSTOM-TERM CUSTOMID = # EQUATION = % \\ ";
                                             string sSearchCh = "_";
@@ -701,7 +699,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ ADSORP-POW ADS-PW-RCNO = # ADS-PW-EXP = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -713,7 +711,7 @@ namespace ConvBspfToBkp
                                     // Both placeholders get the same value, so NEXP and NTERM are
                                     // written equal.
                                     sBkpLine = "\\ ADSORP-POW ADS-PW-RCNO = # NEXP = ! NTERM = ! \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                     // The term count is kept as text and parsed later; a value
@@ -726,7 +724,6 @@ namespace ConvBspfToBkp
                                 FindReactLineValue( ref sModelSectionList, ref sVariableName, ref sReactVale );
                                 //
                                 List<string> sAdsPram1List = new List<string>();
-                                sAdsPram1List.Clear();
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     //
@@ -748,8 +745,7 @@ namespace ConvBspfToBkp
                                 //
                                 //
                                 List<string> sResVarList = new List<string>();
-                                sResVarList.Clear();
-                                string sBasePram1 = "";
+                                string sExponentKey = "";
                                 //
                                 foreach ( string sOneName in sAdsPram1List )
                                 {
@@ -757,19 +753,19 @@ namespace ConvBspfToBkp
                                     // The trailing space after the closing parenthesis keeps one
                                     // component's key from matching another component whose name
                                     // starts the same way.
-                                    sBasePram1 = ").Exponent(" + sOneName + ") ";
+                                    sExponentKey = ").Exponent(" + sOneName + ") ";
                                     sVariableName = sVariableName.ToUpper();
-                                    sBasePram1 = sBasePram1.ToUpper();
+                                    sExponentKey = sExponentKey.ToUpper();
                                     sResVarList.Clear();
                                     foreach ( string sOneLine in sModelSectionList )
                                     {
                                         // All AdsParam indices are matched, so one component
                                         // collects one exponent per term, in file order.
                                         if ( sOneLine.Contains( sVariableName ) &&
-                                            sOneLine.Contains( sBasePram1 ) )
+                                            sOneLine.Contains( sExponentKey ) )
                                         {
                                             sReactVale = sOneLine.Replace( sVariableName, "" );
-                                            sReactVale = sReactVale.Replace( sBasePram1, "" );
+                                            sReactVale = sReactVale.Replace( sExponentKey, "" );
                                             string[] sAdsPram1 = sReactVale.Split( ':' );
                                             if ( sAdsPram1.Length > 1 )
                                             {
@@ -788,7 +784,7 @@ namespace ConvBspfToBkp
                                         }
                                         sDummyStr = sDummyStr + ")";
                                         sBkpLine = "\\ ADSORP-EXP ADS-REACNO = # ADS-CID = ! ADS-SUBS = MIXED ADS-EXPONENT = ? \\ ";
-                                        sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                        sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                         sBkpLine = sBkpLine.Replace( "!", sOneName.Trim( '"' ) );
                                         sBkpLine = sBkpLine.Replace( "?", sDummyStr );
                                         sGlobalReactionList.Add( sBkpLine );
@@ -798,10 +794,10 @@ namespace ConvBspfToBkp
                                 int nNAdsTerm = 0;
                                 if ( int.TryParse( sNAdsTerm, out nNAdsTerm ) )
                                 {
-                                    string sPram1A;
+                                    string sAdsCoefPart;
                                     for ( int i = 1; i <= nNAdsTerm; i++ )
                                     {
-                                        bool bFounModel = false;
+                                        bool bFoundCoef = false;
                                         // There are up to four coefficients per term, A to D. A
                                         // term with none of them is still written as a bare
                                         // ADSORP-EQTER line, so every term number from 1 to
@@ -811,27 +807,27 @@ namespace ConvBspfToBkp
                                             sVariableName = "RxnParam(\"" + sRxnNameFull + "\").LHHW(1).KAdsCoef(" +
                                                 i.ToString() + "," + i1.ToString() + ") :";
                                             FindReactLineValue( ref sModelSectionList, ref sVariableName, ref sReactVale );
-                                            sPram1A = "";
+                                            sAdsCoefPart = "";
                                             if ( !string.IsNullOrEmpty( sReactVale ) )
                                             {
-                                                if ( i1 == 1 ) { sPram1A = "ADS-A = % <0> <0> "; }
-                                                if ( i1 == 2 ) { sPram1A = "ADS-B = % <0> <0> "; }
-                                                if ( i1 == 3 ) { sPram1A = "ADS-C = % <0> <0> "; }
-                                                if ( i1 == 4 ) { sPram1A = "ADS-D = % <0> <0> "; }
+                                                if ( i1 == 1 ) { sAdsCoefPart = "ADS-A = % <0> <0> "; }
+                                                if ( i1 == 2 ) { sAdsCoefPart = "ADS-B = % <0> <0> "; }
+                                                if ( i1 == 3 ) { sAdsCoefPart = "ADS-C = % <0> <0> "; }
+                                                if ( i1 == 4 ) { sAdsCoefPart = "ADS-D = % <0> <0> "; }
                                                 sBkpLine = "\\ ADSORP-EQTER ADS-EQ-RCNO = # ADS-TERM = $ ? \\ ";
-                                                sBkpLine = sBkpLine.Replace( "?", sPram1A );
-                                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                                sBkpLine = sBkpLine.Replace( "?", sAdsCoefPart );
+                                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                                 sBkpLine = sBkpLine.Replace( "$", i.ToString() );
                                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                                 //
                                                 sGlobalReactionList.Add( sBkpLine );
-                                                bFounModel = true;
+                                                bFoundCoef = true;
                                             }
                                         }
-                                        if ( !bFounModel )
+                                        if ( !bFoundCoef )
                                         {
                                             sBkpLine = "\\ ADSORP-EQTER ADS-EQ-RCNO = # ADS-TERM = $ \\ ";
-                                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                             sBkpLine = sBkpLine.Replace( "$", i.ToString() );
                                             //
                                             sGlobalReactionList.Add( sBkpLine );
@@ -857,7 +853,7 @@ namespace ConvBspfToBkp
                                     sVariableVale = sVariableVale.Trim();
                                     //
                                     sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! DELT = % ? \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                     sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                     sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -873,7 +869,7 @@ namespace ConvBspfToBkp
                                 if ( sReactVale == "CORRELATION" )
                                 {
                                     sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! OPT-KEQ = BUILT \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                     sGlobalReactionList.Add( sBkpLine );
                                     //
@@ -883,7 +879,7 @@ namespace ConvBspfToBkp
                                     {
                                         sVariableVale = "<0> <0>";
                                         sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! A = % ? \\ ";
-                                        sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                        sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                         sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                         sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                         sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -896,7 +892,7 @@ namespace ConvBspfToBkp
                                     {
                                         sVariableVale = "<0> <0>";
                                         sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! B = % ? \\ ";
-                                        sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                        sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                         sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                         sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                         sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -909,7 +905,7 @@ namespace ConvBspfToBkp
                                     {
                                         sVariableVale = "<0> <0>";
                                         sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! C = % ? \\ ";
-                                        sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                        sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                         sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                         sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                         sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -922,7 +918,7 @@ namespace ConvBspfToBkp
                                     {
                                         sVariableVale = "<0> <0>";
                                         sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! D = % ? \\ ";
-                                        sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                        sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                         sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                         sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                         sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -935,7 +931,7 @@ namespace ConvBspfToBkp
                                     // Any method other than CORRELATION, including a missing one,
                                     // is written as GIBBS.
                                     sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! OPT-KEQ = GIBBS \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -948,7 +944,7 @@ namespace ConvBspfToBkp
                         if ( sReactVale == "CORRELATION" )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! OPT-KEQ = BUILT \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             sGlobalReactionList.Add( sBkpLine );
                             //
@@ -961,7 +957,7 @@ namespace ConvBspfToBkp
                             if ( !string.IsNullOrEmpty( sReactVale ) )
                             {
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! R-D-KBASIS = % \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 // The basis is written as it is read, without the sDicReatCBasis
                                 // mapping used for R-D-CBASIS.
@@ -975,7 +971,7 @@ namespace ConvBspfToBkp
                             {
                                 sVariableVale = "<0> <0>";
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! A = % ? \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                 sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -988,7 +984,7 @@ namespace ConvBspfToBkp
                             {
                                 sVariableVale = "<0> <0>";
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! B = % ? \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                 sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -1001,7 +997,7 @@ namespace ConvBspfToBkp
                             {
                                 sVariableVale = "<0> <0>";
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! C = % ? \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                 sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -1014,7 +1010,7 @@ namespace ConvBspfToBkp
                             {
                                 sVariableVale = "<0> <0>";
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! D = % ? \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                 sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -1040,7 +1036,7 @@ namespace ConvBspfToBkp
                         if ( !string.IsNullOrEmpty( sReactVale ) )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! REVERSIBLE = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             sBkpLine = sBkpLine.Replace( "%", sReactVale );
                             sGlobalReactionList.Add( sBkpLine );
@@ -1057,7 +1053,7 @@ namespace ConvBspfToBkp
                             if ( sReactVale == "AUTOMATIC" )
                             {
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! REV-METH = % \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                 sGlobalReactionList.Add( sBkpLine );
@@ -1068,7 +1064,7 @@ namespace ConvBspfToBkp
                             if ( sReactVale == "USER-SPECIFIED" )
                             {
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! REV-METH = % \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", "\"USER-SPEC\"" );
                                 sGlobalReactionList.Add( sBkpLine );
@@ -1078,7 +1074,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-1 REACNO-DF1 = # DF1-A = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1087,7 +1083,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-1 REACNO-DF1 = # DF1-B = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1096,7 +1092,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-1 REACNO-DF1 = # DF1-C = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1105,7 +1101,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-1 REACNO-DF1 = # DF1-D = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1114,7 +1110,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-2 REACNO-DF2 = # DF2-A = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1123,7 +1119,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-2 REACNO-DF2 = # DF2-B = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1132,7 +1128,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-2 REACNO-DF2 = # DF2-C = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1141,7 +1137,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ DFORCE-EQ-2 REACNO-DF2 = # DF2-D = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
                                 }
@@ -1157,7 +1153,7 @@ namespace ConvBspfToBkp
                             sVariableVale = "<0> <0>";
                             //
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! PRE-EXP = % ? \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             sBkpLine = sBkpLine.Replace( "%", sReactVale );
                             sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -1173,7 +1169,7 @@ namespace ConvBspfToBkp
                             sVariableVale = sVariableVale.Trim();
                             //
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! ACT-ENERGY = % ? \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             sBkpLine = sBkpLine.Replace( "%", sReactVale );
                             sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -1192,7 +1188,7 @@ namespace ConvBspfToBkp
                         if ( !string.IsNullOrEmpty( sReactVale ) )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! PHASE = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             if ( sDicReatPhase.ContainsKey( sReactVale ) )
                             {
@@ -1214,7 +1210,7 @@ namespace ConvBspfToBkp
                         if ( !string.IsNullOrEmpty( sReactVale ) )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! R-D-CBASIS = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             if ( sDicReatCBasis.ContainsKey( sReactVale ) )
                             {
@@ -1239,7 +1235,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! PRES-UNIT = % \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                     if ( sDicReatPresUnit.ContainsKey( sReactVale ) )
                                     {
@@ -1263,7 +1259,7 @@ namespace ConvBspfToBkp
                         if ( !string.IsNullOrEmpty( sReactVale ) )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! R-D-RBASIS = % \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             // After quoting, sReactVale holds "\"REAC-VOL\"". The CAT-WT test
                             // below uses that quoted form, and it is checked only after REAC-VOL
@@ -1283,7 +1279,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! RATE-UNITV = % \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                     sReactVale = "\"" + sReactVale + "\"";
                                     sBkpLine = sBkpLine.Replace( "%", sReactVale );
@@ -1302,7 +1298,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! RATE-UNITC = % \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                     sReactVale = "\"" + sReactVale + "\"";
                                     sBkpLine = sBkpLine.Replace( "%", sReactVale );
@@ -1323,7 +1319,7 @@ namespace ConvBspfToBkp
                         if ( !string.IsNullOrEmpty( sReactVale ) )
                         {
                             sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! T-EXP = % <0> <0> \\ ";
-                            sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                            sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                             sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                             sBkpLine = sBkpLine.Replace( "%", sReactVale );
                             //
@@ -1348,7 +1344,7 @@ namespace ConvBspfToBkp
                                 sVariableVale = sVariableVale.Trim();
                                 //
                                 sBkpLine = "\\ REAC-DATA R-D-REACNO = # REACNAME = ! T-REF = % ? \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "!", sRxnNameShort );
                                 sBkpLine = sBkpLine.Replace( "%", sReactVale );
                                 sBkpLine = sBkpLine.Replace( "?", sVariableVale );
@@ -1361,22 +1357,22 @@ namespace ConvBspfToBkp
                         //
                         sDicNameCoef.Clear();
                         //
-                        FindReactDicCompNameCoef( ref sDicNameCoef, ref sDiaRectList, sRxnNameFull );
+                        FindReactDicCompNameCoef( ref sDicNameCoef, ref sStoichList, sRxnNameFull );
                         //
                         //
                         foreach ( KeyValuePair<string, double> pair2 in sDicNameCoef )
                         {
                             string sOneComp = pair2.Key;
                             // The coefficient is written as read, so -0.5 stays -0.5.
-                            double nCoeff = pair2.Value;
+                            double dCoeff = pair2.Value;
                             // A negative coefficient marks a reactant and uses the STOIC keywords.
                             // Zero and positive values are products and use the STOIC1 keywords.
-                            if ( nCoeff < 0 )
+                            if ( dCoeff < 0 )
                             {
                                 sBkpLine = "\\ STOIC REACNO = # STOIC-CID = ? STOIC-SUBS = MIXED COEF = ! <0> <0> \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "?", sOneComp );
-                                sBkpLine = sBkpLine.Replace( "!", nCoeff.ToString() );
+                                sBkpLine = sBkpLine.Replace( "!", dCoeff.ToString() );
                                 sGlobalReactionList.Add( sBkpLine );
                                 //
                                 sVariableName = "RxnParam(\"" + sRxnNameFull + "\").Exponent(" + sOneComp + ") :";
@@ -1384,7 +1380,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ STOIC REACNO = # STOIC-CID = ? EXPONENT = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "?", sOneComp );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
@@ -1395,7 +1391,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ STOIC REACNO = # STOIC-CID = ? EXPON = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "?", sOneComp );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
@@ -1404,9 +1400,9 @@ namespace ConvBspfToBkp
                             else
                             {
                                 sBkpLine = "\\ STOIC1 REACNO1 = # STOIC-CID1 = ? STOIC-SUBS1 = MIXED COEF1 = ! <0> <0> \\ ";
-                                sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                 sBkpLine = sBkpLine.Replace( "?", sOneComp );
-                                sBkpLine = sBkpLine.Replace( "!", nCoeff.ToString() );
+                                sBkpLine = sBkpLine.Replace( "!", dCoeff.ToString() );
                                 sGlobalReactionList.Add( sBkpLine );
                                 //
                                 sVariableName = "RxnParam(\"" + sRxnNameFull + "\").Exponent(" + sOneComp + ") :";
@@ -1414,7 +1410,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ STOIC1 REACNO1 = # STOIC-CID1 = ? EXPONENT1 = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "?", sOneComp );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
@@ -1424,7 +1420,7 @@ namespace ConvBspfToBkp
                                 if ( !string.IsNullOrEmpty( sReactVale ) )
                                 {
                                     sBkpLine = "\\ STOIC1 REACNO1 = # STOIC-CID1 = ? EXPON1 = ! <0> <0> \\ ";
-                                    sBkpLine = sBkpLine.Replace( "#", i11.ToString() );
+                                    sBkpLine = sBkpLine.Replace( "#", nReactNo.ToString() );
                                     sBkpLine = sBkpLine.Replace( "?", sOneComp );
                                     sBkpLine = sBkpLine.Replace( "!", sReactVale );
                                     sGlobalReactionList.Add( sBkpLine );
@@ -1432,7 +1428,7 @@ namespace ConvBspfToBkp
                             }
                         }
                         //
-                        i11++;
+                        nReactNo++;
                     }
                 }
             }

@@ -3,7 +3,7 @@ namespace ConvBspfToBkp
     using System;
     using System.Windows;
 
-    public partial class MainWindow : System.Windows.Window
+    public partial class MainWindow : Window
     {
         /// <summary>
         /// Prefix for an internals section header. The escaped quotes come out as literal quote
