@@ -14,8 +14,8 @@ namespace ConvBspfToBkp
         {
             string sLine = "";
             string sVarVal = "";
-            string sNewVarName = "";
-            string sNewVarVal = "";
+            string sBkpLine = "";
+            string sRowCol = "";
 
             //----------
             sLine = "Pot.Orientation :";
@@ -26,8 +26,8 @@ namespace ConvBspfToBkp
             {
                 sVarVal = "VERTICAL";
             }
-            sNewVarName = "\\ POT ORIENTATION = " + sVarVal + " \\ ";
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT ORIENTATION = " + sVarVal + " \\ ";
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             sLine = "Pot.GeometrySpec :";
@@ -43,8 +43,8 @@ namespace ConvBspfToBkp
                 sVarVal = "DL";
             }
 
-            sNewVarName = "\\ POT GEOMETRYSPEC = " + sVarVal + " \\ ";
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT GEOMETRYSPEC = " + sVarVal + " \\ ";
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             sLine = "Pot.TopHead :";
@@ -56,8 +56,8 @@ namespace ConvBspfToBkp
 
             // Quotes are removed because the head type is written as a bare word.
             sVarVal = sVarVal.Trim(new char[] { '\"' });
-            sNewVarName = "\\ POT TOPHEAD = " + sVarVal + " \\ ";
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT TOPHEAD = " + sVarVal + " \\ ";
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             sLine = "Pot.BottomHead :";
@@ -68,8 +68,8 @@ namespace ConvBspfToBkp
             }
 
             sVarVal = sVarVal.Trim(new char[] { '\"' });
-            sNewVarName = "\\ POT BOTTOMHEAD = " + sVarVal + " \\ ";
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT BOTTOMHEAD = " + sVarVal + " \\ ";
+            sGlobalBlockList.Add(sBkpLine);
             //----------
             //pot.D
             sLine = "Pot.D :";
@@ -82,15 +82,15 @@ namespace ConvBspfToBkp
 
             // Row and column codes come from the "Length" unit type. The value itself is not
             // converted.
-            sNewVarVal = GetRowCol("Length");
-            sNewVarVal = sNewVarVal.Trim();
+            sRowCol = GetRowCol("Length");
+            sRowCol = sRowCol.Trim();
 
             sVarVal = TrancateTo18(sVarVal);
             //----
-            sNewVarName = "\\ POT D = # ? \\ ";
-            sNewVarName = sNewVarName.Replace("#", sVarVal);
-            sNewVarName = sNewVarName.Replace("?", sNewVarVal);
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT D = # ? \\ ";
+            sBkpLine = sBkpLine.Replace("#", sVarVal);
+            sBkpLine = sBkpLine.Replace("?", sRowCol);
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             //pot.L
@@ -102,14 +102,14 @@ namespace ConvBspfToBkp
                 lstMsgBox.Items.Add("Pot Geometry: Value of Height is set to default (1.0 m).");
             }
 
-            sNewVarVal = GetRowCol("Length");
-            sNewVarVal = sNewVarVal.Trim();
+            sRowCol = GetRowCol("Length");
+            sRowCol = sRowCol.Trim();
 
             sVarVal = TrancateTo18(sVarVal);
-            sNewVarName = "\\ POT L = # ? \\ ";
-            sNewVarName = sNewVarName.Replace("#", sVarVal);
-            sNewVarName = sNewVarName.Replace("?", sNewVarVal);
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT L = # ? \\ ";
+            sBkpLine = sBkpLine.Replace("#", sVarVal);
+            sBkpLine = sBkpLine.Replace("?", sRowCol);
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             //pot.fD
@@ -123,13 +123,13 @@ namespace ConvBspfToBkp
 
             // The ratios fD and kD are dimensionless, so they get fixed "<0> <0>" codes instead of
             // a unit lookup.
-            sNewVarVal = "<0> <0>";
+            sRowCol = "<0> <0>";
 
             sVarVal = TrancateTo18(sVarVal);
-            sNewVarName = "\\ POT FD = # ? \\ ";
-            sNewVarName = sNewVarName.Replace("#", sVarVal);
-            sNewVarName = sNewVarName.Replace("?", sNewVarVal);
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT FD = # ? \\ ";
+            sBkpLine = sBkpLine.Replace("#", sVarVal);
+            sBkpLine = sBkpLine.Replace("?", sRowCol);
+            sGlobalBlockList.Add(sBkpLine);
             //----------
             //pot.kD
             sLine = "Pot.kD :";
@@ -140,13 +140,13 @@ namespace ConvBspfToBkp
                 lstMsgBox.Items.Add("Pot Geometry: Value of Knuckle radius ratio is set to default (0.06).");
             }
 
-            sNewVarVal = "<0> <0>";
+            sRowCol = "<0> <0>";
 
             sVarVal = TrancateTo18(sVarVal);
-            sNewVarName = "\\ POT KD = # ? \\ ";
-            sNewVarName = sNewVarName.Replace("#", sVarVal);
-            sNewVarName = sNewVarName.Replace("?", sNewVarVal);
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT KD = # ? \\ ";
+            sBkpLine = sBkpLine.Replace("#", sVarVal);
+            sBkpLine = sBkpLine.Replace("?", sRowCol);
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             //pot.V
@@ -158,14 +158,14 @@ namespace ConvBspfToBkp
                 lstMsgBox.Items.Add("Pot Geometry: Value of volume is set to default (1 cum).");
             }
 
-            sNewVarVal = GetRowCol("Volume");
-            sNewVarVal = sNewVarVal.Trim();
+            sRowCol = GetRowCol("Volume");
+            sRowCol = sRowCol.Trim();
 
             sVarVal = TrancateTo18(sVarVal);
-            sNewVarName = "\\ POT V = # ? \\ ";
-            sNewVarName = sNewVarName.Replace("#", sVarVal);
-            sNewVarName = sNewVarName.Replace("?", sNewVarVal);
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT V = # ? \\ ";
+            sBkpLine = sBkpLine.Replace("#", sVarVal);
+            sBkpLine = sBkpLine.Replace("?", sRowCol);
+            sGlobalBlockList.Add(sBkpLine);
 
             //----------
             //pot.ConeHeight
@@ -177,14 +177,14 @@ namespace ConvBspfToBkp
                 lstMsgBox.Items.Add("Pot Geometry: Value of Cone Height is set to default (0.5 m).");
             }
 
-            sNewVarVal = GetRowCol("Length");
-            sNewVarVal = sNewVarVal.Trim();
+            sRowCol = GetRowCol("Length");
+            sRowCol = sRowCol.Trim();
 
             sVarVal = TrancateTo18(sVarVal);
-            sNewVarName = "\\ POT CONEHEIGHT = # ? \\ ";
-            sNewVarName = sNewVarName.Replace("#", sVarVal);
-            sNewVarName = sNewVarName.Replace("?", sNewVarVal);
-            sGlobalBlockList.Add(sNewVarName);
+            sBkpLine = "\\ POT CONEHEIGHT = # ? \\ ";
+            sBkpLine = sBkpLine.Replace("#", sVarVal);
+            sBkpLine = sBkpLine.Replace("?", sRowCol);
+            sGlobalBlockList.Add(sBkpLine);
         }
         // ---------
         void FindVariableLine(ref string sFind, ref List<string> sVariableListUpp, ref string sFound)
@@ -251,11 +251,11 @@ namespace ConvBspfToBkp
             Dictionary<string, VariableStruct> dict1 = new Dictionary<string, VariableStruct>();
             Dictionary<string, string> dict1UOM = new Dictionary<string, string>();
             string s1 = "";
-            string acmf = "";
+            string sUomTypeA = "";
             for (int i = 0; i < numFullLines; i++)
             {
                 s1 = listOfVarStructs_A[i].acmvar;
-                acmf = listOfVarStructs_A[i].uomtype;
+                sUomTypeA = listOfVarStructs_A[i].uomtype;
                 for (int j = 0; j < numUppLines; j++)
                 {
                     string sStrIn = sVarListUpp[j];
@@ -289,7 +289,7 @@ namespace ConvBspfToBkp
                             }
 
                             //  convert to acm type uom for sentence//
-                            sU = GetACMUnit(acmf);
+                            sU = GetACMUnit(sUomTypeA);
                             sU = sU.ToUpper(); // for pot geometry
 
                             // This holds one entry per mapping name. A second ".UNITS" line for
@@ -390,8 +390,8 @@ namespace ConvBspfToBkp
             //Find record bkp sentences for variables in listOfVarStructs_B
             List<string> lsStarUppLines = new List<string>();
             List<string> lsNonStarUppLines = new List<string>();
-            int almostUpp = sVarListUpp.Count;
-            for (int i = 0; i < almostUpp; i++)
+            int nUppLineCount = sVarListUpp.Count;
+            for (int i = 0; i < nUppLineCount; i++)
             {
                 // Lines with "(...)." are per-section members and go to the G pass. Lines that
                 // have parentheses and no '.' before the ':' are record entries for the B pass;
@@ -685,9 +685,9 @@ namespace ConvBspfToBkp
             string sUppLine_337 = "";
             int nStar = 0;
             int nHash = 0;
-            string sayWord2 = "";
-            string sayWord3 = "";
-            string sayWord4 = "";
+            string sExtractLeftC = "";
+            string sExtractMidC = "";
+            string sExtractRightC = "";
 
             List<string> sPotsCyls_200 = new List<string>();
             for (int i = 0; i < nCount335; i++)
@@ -698,17 +698,17 @@ namespace ConvBspfToBkp
 
                 // For an acmvar of the form "A(*).B(#).C", the three parts are "A(", ").B(" and
                 // ").C". All three must occur in a listing line, with the first at position 0.
-                sayWord2 = sVarLine_337.Substring(0, nStar);
-                sayWord3 = sVarLine_337.Substring(nStar + 1, nHash - nStar - 1);
-                sayWord4 = sVarLine_337.Substring(nHash + 1);
+                sExtractLeftC = sVarLine_337.Substring(0, nStar);
+                sExtractMidC = sVarLine_337.Substring(nStar + 1, nHash - nStar - 1);
+                sExtractRightC = sVarLine_337.Substring(nHash + 1);
 
                 for (int j = 0; j < nCount337; j++)
                 {
                     sUppLine_337 = sVarListUpp[j];
                     sUppLine_337 = sUppLine_337.Trim();
-                    if (sUppLine_337.IndexOf(sayWord2, StringComparison.OrdinalIgnoreCase) == 0 &&
-                        sUppLine_337.IndexOf(sayWord3, StringComparison.OrdinalIgnoreCase) > 0 &&
-                        sUppLine_337.IndexOf(sayWord4, StringComparison.OrdinalIgnoreCase) > 0)
+                    if (sUppLine_337.IndexOf(sExtractLeftC, StringComparison.OrdinalIgnoreCase) == 0 &&
+                        sUppLine_337.IndexOf(sExtractMidC, StringComparison.OrdinalIgnoreCase) > 0 &&
+                        sUppLine_337.IndexOf(sExtractRightC, StringComparison.OrdinalIgnoreCase) > 0)
                     {
                         sPotsCyls_200.Add(sUppLine_337);
                     }
@@ -740,19 +740,19 @@ namespace ConvBspfToBkp
 
                     nStar = sVarLine_337.IndexOf('*');
                     nHash = sVarLine_337.IndexOf('#');
-                    sayWord2 = sVarLine_337.Substring(0, nStar);
-                    sayWord3 = sVarLine_337.Substring(nStar + 1, nHash - nStar - 1);
-                    sayWord4 = sVarLine_337.Substring(nHash + 1);
+                    sExtractLeftC = sVarLine_337.Substring(0, nStar);
+                    sExtractMidC = sVarLine_337.Substring(nStar + 1, nHash - nStar - 1);
+                    sExtractRightC = sVarLine_337.Substring(nHash + 1);
                     // The units key is the last part plus ".UNITS", for example ").C.UNITS". A
                     // matched line must have exactly one ':'.
-                    sUnitsKey337 = sayWord4 + ".UNITS";
+                    sUnitsKey337 = sExtractRightC + ".UNITS";
 
                     for (int j = 0; j < nCount338; j++)
                     {
                         sUppLine_337 = sPotsCyls_200[j];
                         sUppLine_337 = sUppLine_337.Trim();
-                        int nPos1 = sUppLine_337.IndexOf(sayWord2, StringComparison.OrdinalIgnoreCase);
-                        nPos2 = sUppLine_337.IndexOf(sayWord3, StringComparison.OrdinalIgnoreCase);
+                        int nPos1 = sUppLine_337.IndexOf(sExtractLeftC, StringComparison.OrdinalIgnoreCase);
+                        nPos2 = sUppLine_337.IndexOf(sExtractMidC, StringComparison.OrdinalIgnoreCase);
                         nPos3 = sUppLine_337.IndexOf(sUnitsKey337, StringComparison.OrdinalIgnoreCase);
                         if (nPos1 == 0 && nPos2 > 0 && nPos3 > 0)
                         {
@@ -790,18 +790,18 @@ namespace ConvBspfToBkp
 
                     nStar = sVarLine_337.IndexOf('*');
                     nHash = sVarLine_337.IndexOf('#');
-                    sayWord2 = sVarLine_337.Substring(0, nStar);
-                    sayWord3 = sVarLine_337.Substring(nStar + 1, nHash - nStar - 1);
-                    sayWord4 = sVarLine_337.Substring(nHash + 1);
+                    sExtractLeftC = sVarLine_337.Substring(0, nStar);
+                    sExtractMidC = sVarLine_337.Substring(nStar + 1, nHash - nStar - 1);
+                    sExtractRightC = sVarLine_337.Substring(nHash + 1);
 
                     for (int j = 0; j < nCount338; j++)
                     {
                         sUppLine_337 = sPotsCyls_200[j];
                         sUppLine_337 = sUppLine_337.Trim();
-                        int nPos1 = sUppLine_337.IndexOf(sayWord2, StringComparison.OrdinalIgnoreCase);
-                        nPos2 = sUppLine_337.IndexOf(sayWord3, StringComparison.OrdinalIgnoreCase);
-                        nPos3 = sUppLine_337.IndexOf(sayWord4, StringComparison.OrdinalIgnoreCase);
-                        // Units lines are excluded here by the ".UNITS" test, because sayWord4
+                        int nPos1 = sUppLine_337.IndexOf(sExtractLeftC, StringComparison.OrdinalIgnoreCase);
+                        nPos2 = sUppLine_337.IndexOf(sExtractMidC, StringComparison.OrdinalIgnoreCase);
+                        nPos3 = sUppLine_337.IndexOf(sExtractRightC, StringComparison.OrdinalIgnoreCase);
+                        // Units lines are excluded here by the ".UNITS" test, because sExtractRightC
                         // alone also occurs inside them.
                         if (nPos1 == 0 && nPos2 > 0 && nPos3 > 0 && !sUppLine_337.Contains(".UNITS"))
                         {
@@ -883,7 +883,7 @@ namespace ConvBspfToBkp
 
             // The input is assumed to begin with "HOLDUPSECTIONS(". Only the length of that text
             // is skipped; the text itself is not checked.
-            int nLen49 = "HOLDUPSECTIONS(".Length;
+            int nPrefixLen = "HOLDUPSECTIONS(".Length;
             string holdupStage = ").STARTSTAGE";
             string holdupStage2 = ").ENDSTAGE";
             string[] sA = sIn.Split(':');
@@ -897,8 +897,8 @@ namespace ConvBspfToBkp
                 sStage = sStage.TrimEnd(new char[] { ';' });
                 sStage = sStage.Trim();
 
-                int s;
-                if (!int.TryParse(sStage, out s))
+                int nTemp;
+                if (!int.TryParse(sStage, out nTemp))
                 {
                     return false;
                 }
@@ -906,16 +906,16 @@ namespace ConvBspfToBkp
                 sA[0] = sA[0].Trim();
                 // Example: "HOLDUPSECTIONS(4).ENDSTAGE : 12;" gives TempIndx "4).ENDSTAGE", sIndx
                 // "4", sStage "12" and bfStart false.
-                TempIndx = sA[0].Substring(nLen49);
+                TempIndx = sA[0].Substring(nPrefixLen);
 
                 if (TempIndx.IndexOf(holdupStage, StringComparison.OrdinalIgnoreCase) > 0)
                 {
                     bfStart = true;
 
-                    s = TempIndx.IndexOf(holdupStage, StringComparison.OrdinalIgnoreCase);
-                    sIndx = TempIndx.Substring(0, s);
+                    nTemp = TempIndx.IndexOf(holdupStage, StringComparison.OrdinalIgnoreCase);
+                    sIndx = TempIndx.Substring(0, nTemp);
                     sIndx = sIndx.Trim();
-                    if (!int.TryParse(sIndx, out s))
+                    if (!int.TryParse(sIndx, out nTemp))
                     {
                         return false;
                     }
@@ -924,11 +924,11 @@ namespace ConvBspfToBkp
                 {
                     bfStart = false;
 
-                    s = TempIndx.IndexOf(holdupStage2, StringComparison.OrdinalIgnoreCase);
-                    sIndx = TempIndx.Substring(0, s);
+                    nTemp = TempIndx.IndexOf(holdupStage2, StringComparison.OrdinalIgnoreCase);
+                    sIndx = TempIndx.Substring(0, nTemp);
                     sIndx = sIndx.Trim();
 
-                    if (!int.TryParse(sIndx, out s))
+                    if (!int.TryParse(sIndx, out nTemp))
                     {
                         return false;
                     }
@@ -948,7 +948,7 @@ namespace ConvBspfToBkp
         }
 
         //---------
-        void GetSentValue(int itype, ref string suomtype, ref string sVarNameUppWord, ref string sVal, ref string sSentVal, ref string sTempUOMType)
+        void GetSentValue(int itype, ref string suomtype, ref string sVarNameUppWord, ref string sVal, ref string sSentVal, ref string sUnit)
         {
             sSentVal = "";
 
@@ -989,24 +989,24 @@ namespace ConvBspfToBkp
                     return;
                 }
 
-                string strDimensionless = "";
+                string sRowColCodes = "";
 
                 // With no unit, the first current-UOM entry whose acmUOMtype occurs anywhere in
                 // suomtype supplies the codes. This is a substring test, so the list order decides
                 // between overlapping types. If nothing matches, no codes are appended.
-                if (string.IsNullOrEmpty(sTempUOMType))
+                if (string.IsNullOrEmpty(sUnit))
                 {
                     for (int k = 0; k < mstrCurrUOMList.Count; k++)
                     {
                         if (suomtype.IndexOf(mstrCurrUOMList[k].acmUOMtype, StringComparison.OrdinalIgnoreCase) >= 0)
                         {
-                            strDimensionless = " <" + mstrCurrUOMList[k].mmrow + "> <" + mstrCurrUOMList[k].mmcol + ">";
+                            sRowColCodes = " <" + mstrCurrUOMList[k].mmrow + "> <" + mstrCurrUOMList[k].mmcol + ">";
                             break;
                         }
                     }
 
                     sVal = TrancateTo18(sVal);
-					sSentVal = sVarNameUppWord + " = " + sVal + strDimensionless;
+					sSentVal = sVarNameUppWord + " = " + sVal + sRowColCodes;
                     return;
                 }
 
@@ -1020,15 +1020,15 @@ namespace ConvBspfToBkp
 
                     // The unit must equal the upper-cased symbol exactly, so callers upper-case it
                     // first. An unknown unit leaves the value without codes.
-                    if (sTempUOMType == strFindUom)
+                    if (sUnit == strFindUom)
                     {
-                        strDimensionless = " <" + UOMTable[k].mmrow + "> <" + UOMTable[k].mmcol + ">";
+                        sRowColCodes = " <" + UOMTable[k].mmrow + "> <" + UOMTable[k].mmcol + ">";
                         break;
                     }
                 }
 
                 sVal = TrancateTo18(sVal);
-                sSentVal = sVarNameUppWord + " = " + sVal + strDimensionless;
+                sSentVal = sVarNameUppWord + " = " + sVal + sRowColCodes;
             }
         }
 
@@ -1054,11 +1054,7 @@ namespace ConvBspfToBkp
             int p2 = sIn.IndexOf(')');
             if (p1 > 0 && p2 > 0)
             {
-                if (p1 < p2)
-                {
-
-                }
-                else
+                if (p1 >= p2)
                 {
                     return false;
                 }
