@@ -21,12 +21,12 @@ namespace ConvBspfToBkp
         /// returns false when no value text could be formed. sVarVal1 may come back changed, either
         /// truncated or with TRUE/FALSE mapped to 1/0.
         /// </summary>
-        private bool GetBkpStrngVarStructType1(ref string sVarVal1, ref VariableStruct TempVarStructl, ref string sRetStrg)
+        private bool GetBkpStrngVarStructType1(ref string sVarVal1, ref VariableStruct TempVarStruct, ref string sRetStrg)
         {
             var bfRetVal = true;
-            sRetStrg = TempVarStructl.mmvar + " = ";
-            int iType = TempVarStructl.type;
-            string strUOMType = TempVarStructl.uomtype;
+            sRetStrg = TempVarStruct.mmvar + " = ";
+            int iType = TempVarStruct.type;
+            string strUOMType = TempVarStruct.uomtype;
             string sValue = "";
 
             // Types 2 and 22 carry a unit of measure, so the value is followed by the row and
@@ -169,10 +169,8 @@ namespace ConvBspfToBkp
         {
             sStreamBkpLines.Clear();
 
-            string sStreamDefNameFinal = sStreamDefName;
-
             // The "*" in the header template is the placeholder for the stream name.
-            string sLine = sMatStreamHeader.Replace("*", sStreamDefNameFinal);
+            string sLine = sMatStreamHeader.Replace("*", sStreamDefName);
             sStreamBkpLines.Add(sLine);
 
             sLine = "\\ SUBSTREAM SSID = MIXED ";
@@ -484,16 +482,14 @@ namespace ConvBspfToBkp
         /// column match the two "&lt;n&gt;" tokens in sArrRowCol. It returns an empty string when
         /// nothing matches. sArrRowCol must hold at least two elements.
         /// </summary>
-        private string GetACMUOMu(ref string[] sArrRowCol, string sBaseUOM)
+        private string GetACMUOMSymbol(ref string[] sArrRowCol, string sBaseUOM)
         {
             string sRetStrg = "";
             string sRowNum = sArrRowCol[0].TrimStart(new Char[] { '<' });
             sRowNum = sRowNum.TrimEnd(new Char[] { '>' });
             string sColNum = sArrRowCol[1].TrimStart(new Char[] { '<' });
             sColNum = sColNum.TrimEnd(new Char[] { '>' });
-            int iElements = 0;
-            iElements = UOMTable.Length;
-            sRetStrg = "";
+            int iElements = UOMTable.Length;
             string sN = sBaseUOM.ToUpper();
             for (int i = 0; i < iElements; i++)
             {
@@ -525,22 +521,20 @@ namespace ConvBspfToBkp
                 sStreamDefName = sDummyStream;
             }
 
-            string sStreamDefNameFinal = sMatStreamHeader.Replace("*", sStreamDefName);
-
-            string sLine = sStreamDefNameFinal;
+            string sLine = sMatStreamHeader.Replace("*", sStreamDefName);
             sStreamBkpLines.Add(sLine);
 
             sLine = "\\ SUBSTREAM SSID = MIXED  MIXED-SPEC = TP ";
             sStreamBkpLines.Add(sLine);
 
-            string sTyIn = "";
+            string sTLine = "";
             int iNumLns = sChargeListUpp.Count;
             string strFndVal = "CHARGE(\"" + sStrmName + "\").T :";
             for (int i = 0; i < iNumLns; i++)
             {
                 if (sChargeListUpp[i].Contains(strFndVal))
                 {
-                    sTyIn = sChargeListUpp[i];
+                    sTLine = sChargeListUpp[i];
                     break;
                 }
             }
@@ -548,9 +542,9 @@ namespace ConvBspfToBkp
             string sOut = GetRowCol("Temperature");
 
             bool bfFnd = false;
-            if (!String.IsNullOrEmpty(sTyIn))
+            if (!String.IsNullOrEmpty(sTLine))
             {
-                string[] sArrSplitVals = sTyIn.Split(new char[] { ':' });
+                string[] sArrSplitVals = sTLine.Split(new char[] { ':' });
                 // A line is taken as found only when it splits into exactly two parts on ':'. A
                 // value that itself contains ':' is treated as missing and the default is used.
                 if (sArrSplitVals.Length == 2)
@@ -644,28 +638,28 @@ namespace ConvBspfToBkp
             string sTotFlwBasis = "FLOWBASE = " + sTBasis + " ";
 
             string strFlCode = "";
-            string strRetPId = "";
+            string strFlowUOMType = "";
             // Only MASS, MOLE and VOLUME are mapped; a missing or other basis was set to MOLE above.
             if (sTBasis == "MASS")
             {
                 strFlCode = "<-80>";
-                strRetPId = "MassFlow";
+                strFlowUOMType = "MassFlow";
             }
             if (sTBasis == "MOLE")
             {
                 strFlCode = "<-89>";
-                strRetPId = "MoleFlow";
+                strFlowUOMType = "MoleFlow";
             }
             if (sTBasis == "VOLUME")
             {
                 strFlCode = "<-99>";
-                strRetPId = "VolumetricFlow";
+                strFlowUOMType = "VolumetricFlow";
             }
-            sOut = GetRowCol(strRetPId);
+            sOut = GetRowCol(strFlowUOMType);
             sOut = sOut.Trim();
             string[] sArrTemp = sOut.Split(new char[] { ' ' });
 
-            string sLUOM1 = GetACMUOMu(ref sArrTemp, strRetPId);
+            string sLUOM1 = GetACMUOMSymbol(ref sArrTemp, strFlowUOMType);
 
             // The total flow is an artificial 1., reported as such below. The flow code is paired
             // with the column code of the current flow unit. For example, MOLE with row/col " <5>
@@ -687,12 +681,12 @@ namespace ConvBspfToBkp
 
             strFndVal = "Charge(\"" + sStrmName + "\").CompBasis :";
             strFndVal = strFndVal.ToUpper();
-            string sSYVal = "";
+            string sCompBasisLine = "";
             for (int i = 0; i < iNumLns; i++)
             {
                 if (sChargeListUpp[i].Contains(strFndVal))
                 {
-                    sSYVal = sChargeListUpp[i];
+                    sCompBasisLine = sChargeListUpp[i];
                     break;
                 }
             }
@@ -701,9 +695,9 @@ namespace ConvBspfToBkp
             bool bfMixedComponeMix = false;
 
             string sComponeDefBasis = "";
-            if (!String.IsNullOrEmpty(sSYVal))
+            if (!String.IsNullOrEmpty(sCompBasisLine))
             {
-                sComponeDefBasis = GetValue(ref sSYVal);
+                sComponeDefBasis = GetValue(ref sCompBasisLine);
                 // The line exists but holds no usable value, so the message says the default was
                 // already MOLE-FRAC.
                 if (String.IsNullOrEmpty(sComponeDefBasis))
@@ -722,53 +716,53 @@ namespace ConvBspfToBkp
 
             sComponeDefBasis = sComponeDefBasis.Trim(new char[] { '\"' });
 
-            string sComFlSyValue = "";
+            string sValidPhasesLine = "";
             // bfPotOverCond decides which variable name holds the valid phases: a member of
             // Charge(...) or the indexed ChargeValidPhases(...).
             if (!bfPotOverCond)
             {
-                sComFlSyValue = "";
+                sValidPhasesLine = "";
                 strFndVal = "Charge(\"" + sStrmName + "\").ValidPhases";
                 strFndVal = strFndVal.ToUpper();
                 for (int i = 0; i < iNumLns; i++)
                 {
                     if (sChargeListUpp[i].Contains(strFndVal))
                     {
-                        sComFlSyValue = sChargeListUpp[i];
+                        sValidPhasesLine = sChargeListUpp[i];
                         break;
                     }
                 }
             }
             else
             {
-                sComFlSyValue = "";
+                sValidPhasesLine = "";
                 strFndVal = "ChargeValidPhases(\"" + sStrmName + "\")";
                 strFndVal = strFndVal.ToUpper();
                 for (int i = 0; i < iNumLns; i++)
                 {
                     if (sChargeListUpp[i].Contains(strFndVal))
                     {
-                        sComFlSyValue = sChargeListUpp[i];
+                        sValidPhasesLine = sChargeListUpp[i];
                         break;
                     }
                 }
             }
 
-            string sComFlSy = "";
-            if (!String.IsNullOrEmpty(sComFlSyValue))
+            string sValidPhases = "";
+            if (!String.IsNullOrEmpty(sValidPhasesLine))
             {
-                sComFlSy = GetValue(ref sComFlSyValue);
-                sComFlSy = sComFlSy.Trim(new char[] { '"' });
-                if (String.IsNullOrEmpty(sComFlSy))
+                sValidPhases = GetValue(ref sValidPhasesLine);
+                sValidPhases = sValidPhases.Trim(new char[] { '"' });
+                if (String.IsNullOrEmpty(sValidPhases))
                 {
-                    sComFlSy = "LIQUID-ONLY";
+                    sValidPhases = "LIQUID-ONLY";
                     string strMsg = "Stream " + sStrmName + ": Value of Valid Phases set to default (LIQUID-ONLY).";
                     lstMsgBox.Items.Add(strMsg);
                 }
             }
             else
             {
-                sComFlSy = "LIQUID-ONLY";
+                sValidPhases = "LIQUID-ONLY";
                 string strMsg = "Stream " + sStrmName + ": Value of Valid Phases set to default (LIQUID-ONLY).";
                 lstMsgBox.Items.Add(strMsg);
             }
@@ -776,15 +770,15 @@ namespace ConvBspfToBkp
             string sPhaseSymbol = "";
             // A basis other than these three leaves sPhaseSymbol empty, and an empty line is still
             // added.
-            if (sComFlSy == "LIQUID-ONLY")
+            if (sValidPhases == "LIQUID-ONLY")
             {
                 sPhaseSymbol = "FREE-WATER = NO NPHASE = 1 PHASE = L ";
             }
-            if (sComFlSy == "VAPOR-LIQUID")
+            if (sValidPhases == "VAPOR-LIQUID")
             {
                 sPhaseSymbol = "FREE-WATER = NO NPHASE = 2 PHASE = V ";
             }
-            if (sComFlSy == "VAPOR-ONLY")
+            if (sValidPhases == "VAPOR-ONLY")
             {
                 sPhaseSymbol = "FREE-WATER = NO NPHASE = 1 PHASE = V ";
             }
@@ -814,36 +808,36 @@ namespace ConvBspfToBkp
                     {
                         List<string> sTextLinesComList = new List<string>();
 
-                        string strNWordsReplacedOver = "";
-                        string strFinalTextLine = "";
-                        double dbTempLCL = 0.0;
+                        string strCompId = "";
+                        string strCompVal = "";
+                        double dbTotal = 0.0;
                         string strFormatComDef = "SSID1 = MIXED CID = * FLOW = # <-4> <0>";
                         string strAppendString = "";
                         for (int j = 0; j < iArrStrgLstZcount; j++)
                         {
-                            strNWordsReplacedOver = sStrgLstZ[j];
+                            strCompId = sStrgLstZ[j];
                             // Removing the prefix and every ')' leaves "\"ID\" : value". The ID is
                             // the text before ':', with quotes stripped.
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(sRefCmpVbl, "");
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(")", "");
-                            strFinalTextLine = GetValue(ref strNWordsReplacedOver);
-                            strFinalTextLine = strFinalTextLine.Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Split(new char[] { ':' })[0].Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim(new char[] { '\"' });
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim();
-                            dbTempLCL = dbTempLCL + Convert.ToDouble(strFinalTextLine);
-                            strAppendString = strFormatComDef.Replace("*", strNWordsReplacedOver);
-                            strFinalTextLine = TrancateTo18(strFinalTextLine);
-                            strAppendString = strAppendString.Replace("#", strFinalTextLine);
+                            strCompId = strCompId.Replace(sRefCmpVbl, "");
+                            strCompId = strCompId.Replace(")", "");
+                            strCompVal = GetValue(ref strCompId);
+                            strCompVal = strCompVal.Trim();
+                            strCompId = strCompId.Split(new char[] { ':' })[0].Trim();
+                            strCompId = strCompId.Trim(new char[] { '\"' });
+                            strCompId = strCompId.Trim();
+                            dbTotal = dbTotal + Convert.ToDouble(strCompVal);
+                            strAppendString = strFormatComDef.Replace("*", strCompId);
+                            strCompVal = TrancateTo18(strCompVal);
+                            strAppendString = strAppendString.Replace("#", strCompVal);
                             sTextLinesComList.Add(strAppendString);
                         }
 
                         // The total is formatted under the invariant culture that Convert sets.
-                        strFinalTextLine = dbTempLCL.ToString();
-                        strFinalTextLine = TrancateTo18(strFinalTextLine);
+                        strCompVal = dbTotal.ToString();
+                        strCompVal = TrancateTo18(strCompVal);
                         // Here JUNK is set to the real component count. The total codes are <0>
                         // <0> because fractions have no unit.
-                        string strFinalResults = "BASIS = \"MOLE-FRAC\" TOTAL = " + strFinalTextLine + " <0> <0> JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
+                        string strFinalResults = "BASIS = \"MOLE-FRAC\" TOTAL = " + strCompVal + " <0> <0> JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
                         sStreamBkpLines.Add(strFinalResults);
                         for (int i = 0; i < iArrStrgLstZcount; i++)
                         {
@@ -890,31 +884,31 @@ namespace ConvBspfToBkp
                     {
                         List<string> sTextLinesComList = new List<string>();
 
-                        string strNWordsReplacedOver = "";
-                        string strFinalTextLine = "";
-                        double dbTempLCL = 0.0;
+                        string strCompId = "";
+                        string strCompVal = "";
+                        double dbTotal = 0.0;
                         string strFormatComDef = "SSID1 = MIXED CID = * FLOW = # <-3> <0>";
                         string strAppendString = "";
                         for (int j = 0; j < iArrStrgLstZcount; j++)
                         {
-                            strNWordsReplacedOver = sStrgLstZ[j];
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(sRefCmpVbl, "");
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(")", "");
-                            strFinalTextLine = GetValue(ref strNWordsReplacedOver);
-                            strFinalTextLine = strFinalTextLine.Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Split(new char[] { ':' })[0].Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim(new char[] { '\"' });
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim();
-                            dbTempLCL = dbTempLCL + Convert.ToDouble(strFinalTextLine);
-                            strAppendString = strFormatComDef.Replace("*", strNWordsReplacedOver);
-                            strFinalTextLine = TrancateTo18(strFinalTextLine);
-                            strAppendString = strAppendString.Replace("#", strFinalTextLine);
+                            strCompId = sStrgLstZ[j];
+                            strCompId = strCompId.Replace(sRefCmpVbl, "");
+                            strCompId = strCompId.Replace(")", "");
+                            strCompVal = GetValue(ref strCompId);
+                            strCompVal = strCompVal.Trim();
+                            strCompId = strCompId.Split(new char[] { ':' })[0].Trim();
+                            strCompId = strCompId.Trim(new char[] { '\"' });
+                            strCompId = strCompId.Trim();
+                            dbTotal = dbTotal + Convert.ToDouble(strCompVal);
+                            strAppendString = strFormatComDef.Replace("*", strCompId);
+                            strCompVal = TrancateTo18(strCompVal);
+                            strAppendString = strAppendString.Replace("#", strCompVal);
                             sTextLinesComList.Add(strAppendString);
                         }
 
-                        strFinalTextLine = dbTempLCL.ToString();
-                        strFinalTextLine = TrancateTo18(strFinalTextLine);
-                        string strFinalResults = "BASIS = \"MASS-FRAC\" TOTAL = " + strFinalTextLine + " <0> <0> JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
+                        strCompVal = dbTotal.ToString();
+                        strCompVal = TrancateTo18(strCompVal);
+                        string strFinalResults = "BASIS = \"MASS-FRAC\" TOTAL = " + strCompVal + " <0> <0> JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
                         sStreamBkpLines.Add(strFinalResults);
                         for (int i = 0; i < iArrStrgLstZcount; i++)
                         {
@@ -960,36 +954,35 @@ namespace ConvBspfToBkp
                     {
                         List<string> sTextLinesComList = new List<string>();
 
-                        string strNWordsReplacedOver = "";
-                        string strFinalTextLine = "";
-                        double dbTempLCL = 0.0;
+                        string strCompId = "";
+                        string strCompVal = "";
+                        double dbTotal = 0.0;
                         // The concentration unit column comes from the current MolarDensity entry.
                         // When it is missing, sArrTemp[1] throws IndexOutOfRangeException.
-                        string st = GetRowCol("MolarDensity").Trim();
-                        sArrTemp = st.Split(new char[] { ' ' });
+                        sArrTemp = GetRowCol("MolarDensity").Trim().Split(new char[] { ' ' });
                         sArrTemp[1] = sArrTemp[1].Trim();
                         string strFormatComDef = "SSID1 = MIXED CID = * FLOW = # <-519> " + sArrTemp[1];
                         string strAppendString = "";
                         for (int j = 0; j < iArrStrgLstZcount; j++)
                         {
-                            strNWordsReplacedOver = sStrgLstZ[j];
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(sRefCmpVbl, "");
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(")", "");
-                            strFinalTextLine = GetValue(ref strNWordsReplacedOver);
-                            strFinalTextLine = strFinalTextLine.Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Split(new char[] { ':' })[0].Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim(new char[] { '\"' });
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim();
-                            dbTempLCL = dbTempLCL + Convert.ToDouble(strFinalTextLine);
-                            strAppendString = strFormatComDef.Replace("*", strNWordsReplacedOver);
-                            strFinalTextLine = TrancateTo18(strFinalTextLine);
-                            strAppendString = strAppendString.Replace("#", strFinalTextLine);
+                            strCompId = sStrgLstZ[j];
+                            strCompId = strCompId.Replace(sRefCmpVbl, "");
+                            strCompId = strCompId.Replace(")", "");
+                            strCompVal = GetValue(ref strCompId);
+                            strCompVal = strCompVal.Trim();
+                            strCompId = strCompId.Split(new char[] { ':' })[0].Trim();
+                            strCompId = strCompId.Trim(new char[] { '\"' });
+                            strCompId = strCompId.Trim();
+                            dbTotal = dbTotal + Convert.ToDouble(strCompVal);
+                            strAppendString = strFormatComDef.Replace("*", strCompId);
+                            strCompVal = TrancateTo18(strCompVal);
+                            strAppendString = strAppendString.Replace("#", strCompVal);
                             sTextLinesComList.Add(strAppendString);
                         }
 
-                        strFinalTextLine = dbTempLCL.ToString();
-                        strFinalTextLine = TrancateTo18(strFinalTextLine);
-                        string strFinalResults = "BASIS = \"MOLE-CONC\" TOTAL = " + strFinalTextLine + " <-89> " + sArrTemp[1] + " JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
+                        strCompVal = dbTotal.ToString();
+                        strCompVal = TrancateTo18(strCompVal);
+                        string strFinalResults = "BASIS = \"MOLE-CONC\" TOTAL = " + strCompVal + " <-89> " + sArrTemp[1] + " JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
                         sStreamBkpLines.Add(strFinalResults);
                         for (int i = 0; i < iArrStrgLstZcount; i++)
                         {
@@ -1035,34 +1028,33 @@ namespace ConvBspfToBkp
                     {
                         List<string> sTextLinesComList = new List<string>();
 
-                        string strNWordsReplacedOver = "";
-                        string strFinalTextLine = "";
-                        double dbTempLCL = 0.0;
-                        string st = GetRowCol("MassDensity").Trim();
-                        sArrTemp = st.Split(new char[] { ' ' });
+                        string strCompId = "";
+                        string strCompVal = "";
+                        double dbTotal = 0.0;
+                        sArrTemp = GetRowCol("MassDensity").Trim().Split(new char[] { ' ' });
                         sArrTemp[1] = sArrTemp[1].Trim();
                         string strFormatComDef = "SSID1 = MIXED CID = * FLOW = # <-470> " + sArrTemp[1];
                         string strAppendString = "";
                         for (int j = 0; j < iArrStrgLstZcount; j++)
                         {
-                            strNWordsReplacedOver = sStrgLstZ[j];
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(sRefCmpVbl, "");
-                            strNWordsReplacedOver = strNWordsReplacedOver.Replace(")", "");
-                            strFinalTextLine = GetValue(ref strNWordsReplacedOver);
-                            strFinalTextLine = strFinalTextLine.Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Split(new char[] { ':' })[0].Trim();
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim(new char[] { '\"' });
-                            strNWordsReplacedOver = strNWordsReplacedOver.Trim();
-                            dbTempLCL = dbTempLCL + Convert.ToDouble(strFinalTextLine);
-                            strAppendString = strFormatComDef.Replace("*", strNWordsReplacedOver);
-                            strFinalTextLine = TrancateTo18(strFinalTextLine);
-                            strAppendString = strAppendString.Replace("#", strFinalTextLine);
+                            strCompId = sStrgLstZ[j];
+                            strCompId = strCompId.Replace(sRefCmpVbl, "");
+                            strCompId = strCompId.Replace(")", "");
+                            strCompVal = GetValue(ref strCompId);
+                            strCompVal = strCompVal.Trim();
+                            strCompId = strCompId.Split(new char[] { ':' })[0].Trim();
+                            strCompId = strCompId.Trim(new char[] { '\"' });
+                            strCompId = strCompId.Trim();
+                            dbTotal = dbTotal + Convert.ToDouble(strCompVal);
+                            strAppendString = strFormatComDef.Replace("*", strCompId);
+                            strCompVal = TrancateTo18(strCompVal);
+                            strAppendString = strAppendString.Replace("#", strCompVal);
                             sTextLinesComList.Add(strAppendString);
                         }
 
-                        strFinalTextLine = dbTempLCL.ToString();
-                        strFinalTextLine = TrancateTo18(strFinalTextLine);
-                        string strFinalResults = "BASIS = \"MASS-CONC\" TOTAL = " + strFinalTextLine + " <-89> " + sArrTemp[1] + " JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
+                        strCompVal = dbTotal.ToString();
+                        strCompVal = TrancateTo18(strCompVal);
+                        string strFinalResults = "BASIS = \"MASS-CONC\" TOTAL = " + strCompVal + " <-89> " + sArrTemp[1] + " JUNK = " + iArrStrgLstZcount.ToString() + " \\ ";
                         sStreamBkpLines.Add(strFinalResults);
                         for (int i = 0; i < iArrStrgLstZcount; i++)
                         {
@@ -1158,8 +1150,7 @@ namespace ConvBspfToBkp
         /// </summary>
         private string TrancateTo18(string sIn)
         {
-            string strRetStrg = "";
-            strRetStrg = sIn;
+            string strRetStrg = sIn;
             strRetStrg = strRetStrg.Trim();
             strRetStrg = strRetStrg.Trim(new char[] { '"' });
             if (strRetStrg.Length > 18)
@@ -1179,7 +1170,7 @@ namespace ConvBspfToBkp
                         string sStr1 = strRetStrg.Substring(0, index1 - 1);
                         string sStr2 = strRetStrg.Substring(index1);
                         int iN2 = sStr2.Length;
-                        int iTemp1 = 18 - iN2 - (1);
+                        int iTemp1 = 18 - iN2 - 1;
                         strRetStrg = sStr1.Substring(0, iTemp1) + sStr2;
                     }
                     else
