@@ -63,7 +63,6 @@ namespace ConvBspfToBkp
         private List<string> ConvertBspfToBkpLines()
         {
             List<string> sVariableListUpp = ReadBspfLines();
-            List<string> sChargeListUpp = sVariableListUpp;
             string sFind = "";
             string sFound = "";
 
@@ -144,7 +143,7 @@ namespace ConvBspfToBkp
             }
             foreach (string sLong in sDicStreamLongToShort.Keys)
             {
-                GetMatStreamSents(sLong, ref sStreamBkpLines, ref sChargeListUpp);
+                GetMatStreamSents(sLong, ref sStreamBkpLines, ref sVariableListUpp);
                 sBkpLines.AddRange(sStreamBkpLines);
             }
             foreach (string sStream in sDicSRDLongNToStreamN.Values)

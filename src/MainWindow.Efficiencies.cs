@@ -158,7 +158,7 @@ namespace ConvBspfToBkp
                                         // A missing efficiency is written as 1.
                                         sSecEff = "1.";
                                     }
-                                    sSecEff = this.TrancateTo18(sSecEff);
+                                    sSecEff = TrancateTo18(sSecEff);
 
                                     // \ STAGE-EFF STEFF-SECNO = 1 STEFF-STAGE1 = 1 STEFF-STAGE2 = 5 STEFF-SEC = 0.9 <0> <0> \ 
                                     sRow = @"\ STAGE-EFF STEFF-SECNO = ? STEFF-STAGE1 = # STEFF-STAGE2 = % STEFF-SEC = $ <0> <0> \ ";
@@ -184,7 +184,7 @@ namespace ConvBspfToBkp
             if (sCheck == "COMPONENT")
             {
                 // GetNStageN
-                this.GetNStageN(ref sVariableListUpp);
+                GetNStageN(ref sVariableListUpp);
 
                 sLine = @"CompEffSec :"; // [1:2, 4, 6:7]
                 sFlag = "";
@@ -355,21 +355,21 @@ namespace ConvBspfToBkp
                 string sPart1 = "SDReceivers(";
                 string sPart2 = @").AddToNextBatchIniCharge :";
                 string sPart = "";
-                string sDistReceiver = "";
+                string sAddToCharge = "";
                 string sFlag = "";
                 string sDicValue = "";
 
-                foreach (var iItem in sDicSRDLongToShort)
+                foreach (var kvItem in sDicSRDLongToShort)
                 {
-                    sPart = sPart1 + "\"" + iItem.Key + "\"" + sPart2;
-                    FindLineVal(ref sVariableListUpp, ref sPart, ref sDistReceiver);
-                    if (string.IsNullOrEmpty(sDistReceiver))
+                    sPart = sPart1 + "\"" + kvItem.Key + "\"" + sPart2;
+                    FindLineVal(ref sVariableListUpp, ref sPart, ref sAddToCharge);
+                    if (string.IsNullOrEmpty(sAddToCharge))
                     {
-                        sDistReceiver = "FALSE";
+                        sAddToCharge = "FALSE";
                     }
-                    if (sDistReceiver == "TRUE")
+                    if (sAddToCharge == "TRUE")
                     {
-                        sDicValue = iItem.Value.Trim('"');
+                        sDicValue = kvItem.Value.Trim('"');
                         sFlag = sFlag + sDicValue + " ";
                     }
                 }
@@ -407,21 +407,21 @@ namespace ConvBspfToBkp
 
             //########## DistRecv ##########
             // \ "D-RECEIVER" DISTRECV = ( 1 2 ) \ 
-            int nSDRecv = 0;
+            int nDistRecv = 0;
             int iTemp = 0;
             // A count that is not numeric gives 0, and then no receiver flags are read.
             if (!int.TryParse(sValue, out iTemp))
             {
                 iTemp = 0;
             }
-            nSDRecv = iTemp;
-            string sSDRPart1 = "DistRecv(";
-            string sSDRPart2 = @").AddToNextBatchIniCharge :";
+            nDistRecv = iTemp;
+            string sDRPart1 = "DistRecv(";
+            string sDRPart2 = @").AddToNextBatchIniCharge :";
             string sFlag = "";
 
-            for (int i = 1; i <= nSDRecv; i++)
+            for (int i = 1; i <= nDistRecv; i++)
             {
-                sPart = sSDRPart1 + i.ToString() + sSDRPart2;
+                sPart = sDRPart1 + i.ToString() + sDRPart2;
                 // sValue is reused here and overwritten for each receiver. Receivers are numbered
                 // from 1 up to the count.
                 FindLineVal(ref sVariableListUpp, ref sPart, ref sValue);
@@ -704,11 +704,11 @@ namespace ConvBspfToBkp
                         // writes a CHARGE-BASIS line.
                         if (sDicStreamLongToShort.ContainsValue(sChargeValue))
                         {
-                            foreach (var iItem in sDicStreamLongToShort)
+                            foreach (var kvItem in sDicStreamLongToShort)
                             {
-                                if (iItem.Value.ToUpper() == sChargeValue.ToUpper())
+                                if (kvItem.Value.ToUpper() == sChargeValue.ToUpper())
                                 {
-                                    sPart = "CHARGE(\"" + iItem.Key + @""").FLOWBASIS :";
+                                    sPart = "CHARGE(\"" + kvItem.Key + @""").FLOWBASIS :";
                                     sFlag = "";
                                     FindLineVal(ref sVariableListUpp, ref sPart, ref sFlag);
                                     if (string.IsNullOrEmpty(sFlag))

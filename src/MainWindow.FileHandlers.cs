@@ -84,7 +84,7 @@ namespace ConvBspfToBkp
 
                 if (string.IsNullOrWhiteSpace(txtBoxBkpName.Text))
                 {
-                    txtBoxBkpName.Text = msBkpFileName + ".bkp";
+                    txtBoxBkpName.Text = msBkpFileName + msBkpExt;
                 }
             }
         }

@@ -42,11 +42,11 @@ namespace ConvBspfToBkp
 
             String sJackethetaOption = "";
             String sUoptHeatJacket = "";
-            String sFound1;
-            String HC;
+            String sHeatOptCode;
+            String sUnitRC;
             String UnitType1;
 
-            sFound1 = "";
+            sHeatOptCode = "";
             sJackethetaOption = "";
 
             // sFound still holds the LHighJacket result, but FindLineVal resets it to empty before
@@ -70,13 +70,13 @@ namespace ConvBspfToBkp
             if (sDicHeatingOptions.ContainsKey(sJackethetaOption))  //Only Jackethetaoption is implemented  4/18/2022
             {
                 sFound = "\\ JACKETHEAT JH-OPT = ! JH-UOPT = ? \\ ";
-                // sFound1 keeps the mapped option code; the later DUTY/TEMP/STEAM/LMTD branches
+                // sHeatOptCode keeps the mapped option code; the later DUTY/TEMP/STEAM/LMTD branches
                 // compare against this mapped code, not the original text.
-                sFound1 = sDicHeatingOptions[sJackethetaOption];
+                sHeatOptCode = sDicHeatingOptions[sJackethetaOption];
                 // The placeholders are replaced in this order so the "?" inside the option text
                 // cannot be hit; a mapped code containing "?" would still be replaced by the U
                 // option in the next step.
-                sFound = sFound.Replace("!", sFound1);
+                sFound = sFound.Replace("!", sHeatOptCode);
                 sFound = sFound.Replace("?", sUoptHeatJacket);
                 sGlobalBlockList.Add(sFound);
 
@@ -93,11 +93,11 @@ namespace ConvBspfToBkp
                 {
                     //resolve the row and column for the unit type
                     UnitType1 = "Temperature";
-                    HC = GetRowCol(UnitType1);
+                    sUnitRC = GetRowCol(UnitType1);
                     sFound = TrancateTo18(sFound);
-                    // No space is added before HC here, unlike the LHIGHJACKET line, so the
+                    // No space is added before sUnitRC here, unlike the LHIGHJACKET line, so the
                     // spacing depends on what GetRowCol returns.
-                    sStr = "\\ JACKETHEAT JH-TMED = " + sFound + HC + "\\ ";
+                    sStr = "\\ JACKETHEAT JH-TMED = " + sFound + sUnitRC + "\\ ";
                     sGlobalBlockList.Add(sStr);
                 }
 
@@ -112,9 +112,9 @@ namespace ConvBspfToBkp
                 {
                     //resolve the row and column for the unit type
                     UnitType1 = "Temperature";
-                    HC = GetRowCol(UnitType1);
+                    sUnitRC = GetRowCol(UnitType1);
                     sFound = TrancateTo18(sFound);
-                    sStr = "\\ JACKETHEAT JH-TMEDIN = " + sFound + HC + "\\ ";
+                    sStr = "\\ JACKETHEAT JH-TMEDIN = " + sFound + sUnitRC + "\\ ";
                     sGlobalBlockList.Add(sStr);
                 }
 
@@ -128,9 +128,9 @@ namespace ConvBspfToBkp
                 {
                     //resolve the row and column for the unit type
                     UnitType1 = "MassFlow";
-                    HC = GetRowCol(UnitType1);
+                    sUnitRC = GetRowCol(UnitType1);
                     sFound = TrancateTo18(sFound);
-                    sStr = "\\ JACKETHEAT JH-FMBOILUP = " + sFound + HC + "\\ ";
+                    sStr = "\\ JACKETHEAT JH-FMBOILUP = " + sFound + sUnitRC + "\\ ";
                     sGlobalBlockList.Add(sStr);
                 }
 
@@ -144,9 +144,9 @@ namespace ConvBspfToBkp
                 {
                     //resolve the row and column for the unit type
                     UnitType1 = "MoleFlow";
-                    HC = GetRowCol(UnitType1);
+                    sUnitRC = GetRowCol(UnitType1);
                     sFound = TrancateTo18(sFound);
-                    sStr = "\\ JACKETHEAT JH-FBOILUP = " + sFound + HC + "\\ ";
+                    sStr = "\\ JACKETHEAT JH-FBOILUP = " + sFound + sUnitRC + "\\ ";
                     sGlobalBlockList.Add(sStr);
                 }
 
@@ -160,15 +160,15 @@ namespace ConvBspfToBkp
                 {
                     //resolve the row and column for the unit type
                     UnitType1 = "MassFlow";
-                    HC = GetRowCol(UnitType1);
+                    sUnitRC = GetRowCol(UnitType1);
                     sFound = TrancateTo18(sFound);
-                    sStr = "\\ JACKETHEAT JH-FMSTEAM = " + sFound + HC + "\\ ";
+                    sStr = "\\ JACKETHEAT JH-FMSTEAM = " + sFound + sUnitRC + "\\ ";
                     sGlobalBlockList.Add(sStr);
                 }
 
-                // Only one of these option branches can run, since sFound1 holds a single mapped
+                // Only one of these option branches can run, since sHeatOptCode holds a single mapped
                 // code.
-                if (sFound1 == "DUTY")
+                if (sHeatOptCode == "DUTY")
                 {
                     sFind = "Pot.HeatTransfer.DutyHeatJacket :";
                     FindLineVal(ref sVariableListUpp, ref sFind, ref sFound);
@@ -180,22 +180,22 @@ namespace ConvBspfToBkp
                     {
                         //resolve the row and column for the unit type
                         UnitType1 = "HeatFlow";
-                        HC = GetRowCol(UnitType1);
-                        // HC is trimmed because it is substituted into a template that already
+                        sUnitRC = GetRowCol(UnitType1);
+                        // sUnitRC is trimmed because it is substituted into a template that already
                         // supplies its own spaces around "%".
-                        HC = HC.Trim();
+                        sUnitRC = sUnitRC.Trim();
                         sFound = TrancateTo18(sFound);
                         // JH-OPT is written again on the same line as JH-DUTY, in addition to the
                         // earlier option line.
                         sStr = "\\ JACKETHEAT JH-OPT = ! JH-DUTY = # % \\ ";
-                        sStr = sStr.Replace("!", sFound1);
+                        sStr = sStr.Replace("!", sHeatOptCode);
                         sStr = sStr.Replace("#", sFound);
-                        sStr = sStr.Replace("%", HC);
+                        sStr = sStr.Replace("%", sUnitRC);
                         sGlobalBlockList.Add(sStr);
                     }
                 }
 
-                if (sFound1 == "TEMP")
+                if (sHeatOptCode == "TEMP")
                 {
                     sFind = "Pot.HeatTransfer.PropOptHeatJacket :";
                     FindLineVal(ref sVariableListUpp, ref sFind, ref sFound);
@@ -237,7 +237,7 @@ namespace ConvBspfToBkp
 
                 }
 
-                if (sFound1 == "STEAM")
+                if (sHeatOptCode == "STEAM")
                 {
                     sFind = "Pot.HeatTransfer.JacketSteamSpec :";
                     FindLineVal(ref sVariableListUpp, ref sFind, ref sFound);
@@ -264,7 +264,7 @@ namespace ConvBspfToBkp
 
                 // The LMTD branch writes the same PROPOPT and FILMHTCOP lines as the TEMP branch;
                 // a change to one should be matched in the other.
-                if (sFound1 == "LMTD")
+                if (sHeatOptCode == "LMTD")
                 {
                     sFind = "Pot.HeatTransfer.PropOptHeatJacket :";
                     FindLineVal(ref sVariableListUpp, ref sFind, ref sFound);

@@ -28,7 +28,7 @@ namespace ConvBspfToBkp
 
             // Only the first line that contains the key is used. Any later duplicates for the same
             // step are ignored.
-            for (int Index = sOpStepListUpp.Count, jj = 0; jj < Index; jj++)
+            for (int iCount = sOpStepListUpp.Count, jj = 0; jj < iCount; jj++)
             {
                 if (sOpStepListUpp[jj].Contains(sFind))
                 {
@@ -95,7 +95,7 @@ namespace ConvBspfToBkp
             sFind = sFind.ToUpper();
             string sFound = "";
 
-            for (int Index = sOpStepListUpp.Count, jj = 0; jj < Index; jj++)
+            for (int iCount = sOpStepListUpp.Count, jj = 0; jj < iCount; jj++)
             {
                 if (sOpStepListUpp[jj].Contains(sFind))
                 {

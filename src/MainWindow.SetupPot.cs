@@ -20,9 +20,9 @@ namespace ConvBspfToBkp
         /// </summary>
         private void CheckDummyString()
         {
-            List<string> LstComp = new List<string>();
-            LstComp.Add("R1");          // RxDataCollector condensor
-            LstComp.Add("BOT");         // RxDataCollector final receiver
+            List<string> sUsedNames = new List<string>();
+            sUsedNames.Add("R1");          // RxDataCollector condensor
+            sUsedNames.Add("BOT");         // RxDataCollector final receiver
 
             // Add streams
             int INMtotal = sChargeStreamsINM0_0.Count;
@@ -36,7 +36,7 @@ namespace ConvBspfToBkp
                 sShortCharge = sDicStreamLongToShort[sLongCharge];
                 sShortCharge = sShortCharge.ToUpper();
                 sShortCharge = sShortCharge.Trim();
-                LstComp.Add(sShortCharge);
+                sUsedNames.Add(sShortCharge);
             }
 
             // Modify the string so that it is dummy unique
@@ -44,7 +44,7 @@ namespace ConvBspfToBkp
             // Each pass appends the counter to the name built so far rather than to the base name,
             // so "DUMMY" becomes "DUMMY1" and then "DUMMY12". The loop only stops once the name
             // matches no charge stream, "R1" or "BOT".
-            while (LstComp.Contains(sDummyStream))
+            while (sUsedNames.Contains(sDummyStream))
             {
                 sDummyStream = sDummyStream + iAddVal.ToString();
                 iAddVal++;
@@ -64,11 +64,11 @@ namespace ConvBspfToBkp
             }
 
             List<string> sPotVariableList = new List<string>();
-            int sVarListTotal = sVariableListUpp.Count;
-            for (int sVi = 0; sVi < sVarListTotal; sVi++)
-                if ((sVariableListUpp[sVi].Contains("POT.") && ((sVariableListUpp[sVi].IndexOf("POT.", StringComparison.OrdinalIgnoreCase) == 0))) == true)
+            int nVarListTotal = sVariableListUpp.Count;
+            for (int i = 0; i < nVarListTotal; i++)
+                if (sVariableListUpp[i].Contains("POT.") && ((sVariableListUpp[i].IndexOf("POT.", StringComparison.OrdinalIgnoreCase) == 0)))
                 {
-                    sPotVariableList.Add(sVariableListUpp[sVi]);
+                    sPotVariableList.Add(sVariableListUpp[i]);
                 }
 
             // Modeling
@@ -124,9 +124,9 @@ namespace ConvBspfToBkp
             // writes neither line, though QR and TR are still read.
             if (sThermalSpec.Equals("DUTY"))
             {
-                string sFixColBatchUnit = GetRowCol("HeatFlow");
+                string sUnitRC = GetRowCol("HeatFlow");
                 sReturnVal = TrancateTo18(sPOT_QR_Val);
-                string sBkpLocDuty = "\\ HEATTRANSFER HT-SPEC = DUTY HT-DUTY = " + sReturnVal + sFixColBatchUnit + "\\ ";
+                string sBkpLocDuty = "\\ HEATTRANSFER HT-SPEC = DUTY HT-DUTY = " + sReturnVal + sUnitRC + "\\ ";
                 sGlobalBlockList.Add(sBkpLocDuty);
             }
 
@@ -144,10 +144,10 @@ namespace ConvBspfToBkp
 
             if (sThermalSpec.Equals("TEMPERATURE"))
             {
-                string sFixColBatchUnit = GetRowCol("Temperature");
+                string sUnitRC = GetRowCol("Temperature");
                 sReturnVal = TrancateTo18(sPOT_TR_Val);
-                string sBkpLocDuty = "\\ HEATTRANSFER HT-SPEC = TEMPERATURE HT-TEMP = " + sReturnVal + sFixColBatchUnit + "\\ ";
-                sGlobalBlockList.Add(sBkpLocDuty);
+                string sBkpLocTemp = "\\ HEATTRANSFER HT-SPEC = TEMPERATURE HT-TEMP = " + sReturnVal + sUnitRC + "\\ ";
+                sGlobalBlockList.Add(sBkpLocTemp);
             }
 
             // Basis
@@ -184,9 +184,9 @@ namespace ConvBspfToBkp
             {
                 sReturnVal = "0.6";
             }
-            string sFixColBatchUnitRC = GetRowCol("Volume");
+            string sVolumeRC = GetRowCol("Volume");
             sReturnVal = TrancateTo18(sReturnVal);
-            string sBkpLocVReactor = "\\ \"COL-CONFIG\" CONFIG = POT VREACTOR = " + sReturnVal + sFixColBatchUnitRC + "\\ ";
+            string sBkpLocVReactor = "\\ \"COL-CONFIG\" CONFIG = POT VREACTOR = " + sReturnVal + sVolumeRC + "\\ ";
             if (bfPot)
             {
                 sGlobalBlockList.Add(sBkpLocVReactor);
@@ -245,9 +245,9 @@ namespace ConvBspfToBkp
             // P_vent has no default, so the line is written only when a value exists.
             if (!(string.IsNullOrEmpty(sReturnVal)))
             {
-                string sFixColBatchUnitP = GetRowCol("Pressure");
+                string sPressureRC = GetRowCol("Pressure");
                 sReturnVal = TrancateTo18(sReturnVal);
-                string sBkpLocPVent = "\\ \"COL-CONFIG\" CONFIG = POT P-VENT = " + sReturnVal + sFixColBatchUnitP + "\\ ";
+                string sBkpLocPVent = "\\ \"COL-CONFIG\" CONFIG = POT P-VENT = " + sReturnVal + sPressureRC + "\\ ";
                 if (bfPot)
                 {
                     sGlobalBlockList.Add(sBkpLocPVent);
@@ -280,9 +280,9 @@ namespace ConvBspfToBkp
             {
                 sReturnVal = "1.0";
             }
-            string sFixColBatchUnitKLA = GetRowCol("VolumetricFlow");
+            string sFlowRC = GetRowCol("VolumetricFlow");
             sReturnVal = TrancateTo18(sReturnVal);
-            string sBkpLocKLA = "\\ \"COL-CONFIG\" CONFIG = POT KLA = " + sReturnVal + sFixColBatchUnitKLA + "\\ ";
+            string sBkpLocKLA = "\\ \"COL-CONFIG\" CONFIG = POT KLA = " + sReturnVal + sFlowRC + "\\ ";
             if (bfPot)
             {
                 sGlobalBlockList.Add(sBkpLocKLA);
@@ -305,13 +305,13 @@ namespace ConvBspfToBkp
 
                 string StrLine;
                 string sBlockDot = sBlockName + ".";            // For blockname Pot , then Pot.ModelDetail will be found
-                bool bfNoVar = false;
+                bool bfHasVar = false;
                 while ((StrLine = readerBSPF.ReadLine()) != null)
                 {
                     StrLine = StrLine.Trim();
 
                     // Task ----------------------------------------------------------
-                    if ((StrLine.Contains(sSearchTask)) && ((StrLine.IndexOf(sSearchTask, StringComparison.Ordinal) == 0)) == true)
+                    if ((StrLine.Contains(sSearchTask)) && ((StrLine.IndexOf(sSearchTask, StringComparison.Ordinal) == 0)))
                     {
                         bfFoundTask = true;
                     }
@@ -321,7 +321,7 @@ namespace ConvBspfToBkp
                     {
                         // Only a line that is exactly "End" after trimming closes the task. Lines
                         // such as "End;" or "EndTime" do not.
-                        if ((StrLine.Contains(sSearchEnd)) && StrLine == sSearchEnd && ((StrLine.IndexOf(sSearchEnd, StringComparison.Ordinal) == 0)) == true)
+                        if ((StrLine.Contains(sSearchEnd)) && StrLine == sSearchEnd && ((StrLine.IndexOf(sSearchEnd, StringComparison.Ordinal) == 0)))
                         {
                             bfFoundTask = false;
                         }
@@ -348,10 +348,10 @@ namespace ConvBspfToBkp
                     {
                         // The list is created on the first match only, so a null list below means
                         // no block variable was set in any task.
-                        if (!bfNoVar)
+                        if (!bfHasVar)
                         {
                             sVariableListUpp = new List<string>();
-                            bfNoVar = true;
+                            bfHasVar = true;
                         }
 
                         if (StrLine.Contains("ramp") && StrLine.IndexOf("ramp", StringComparison.Ordinal) == 0)
@@ -413,7 +413,7 @@ namespace ConvBspfToBkp
             {
                 string sLong = "";
                 string sBkp = msBkpChargeStreamsLine;
-                string sfType = "SDR";
+                string sSDRPrefix = "SDR";
                 string sOutStr = "";
                 foreach (KeyValuePair<string, string> DicMem in sDicSRDLongToShort)
                 {
@@ -424,7 +424,7 @@ namespace ConvBspfToBkp
                     // SDRi's should be found
                     for (int srdi = 0; srdi < 10000; srdi++)
                     {
-                        sOutStr = sfType + srdi.ToString();
+                        sOutStr = sSDRPrefix + srdi.ToString();
                         if (!(sBkp.Contains(sOutStr)))
                         {
                             // Add throws on a repeated key. The keys come from a dictionary, so
